@@ -1,0 +1,164 @@
+using System.Collections;
+using LevelStates;
+using UnityEngine;
+
+namespace LevelStates
+{
+    /// <summary>
+    /// Active driving state in free mode. Play runs once per update tick and applies input, energy,
+    /// overspeed, boost and weapon systems.
+    /// </summary>
+    public class FreeModeState : BaseState
+    {
+	    public FreeModeState() { }
+
+	    public override void Enter()
+        {
+            base.Enter();
+            levelScreenController.Show(level.gameMode, level.play);
+            vehicleController.EnableController();
+            ShowInputPanel();
+        }
+
+        public override void Exit()
+        {
+            base.Exit();
+            // The controller and the engine are both turned off, so the car gets no input while a
+            // pause or battery screen is up.
+            vehicleController.DisableController();
+            vehicleController.DisableEngine();
+            levelScreenController.inputPanelsController.Hide();
+            StopAllCoroutines();
+        }
+
+        public override void Play()
+        {
+            ApplyInputSystem();
+            
+            ApplyEnergyConsumptionSystem();
+            // CanApply is checked on every tick. If it passes again while an OverspeedRoutine is
+            // still looping, another routine starts, and both drive the shared
+            // OverspeedCoinsSystem.
+            if (OverspeedCoinsSystem.CanApply(vehicleController.Speed))
+            {
+                StartCoroutine(OverspeedRoutine());
+            }
+            ApplyBoostSystems();
+            ApplyWeaponLoadingSystem();
+        }
+        
+        public void OnVehicleCollisionEvent(GameObject collectableItem)
+        {
+            if (CollectableItemSystem.CanApply(collectableItem))
+            {
+                CollectableItemSystem.Apply(collectableItem, level.play);
+            }
+        }
+
+        public virtual void OnPauseButtonClickEvent()
+        {
+            levelController.ToPauseState();
+        }
+        
+        public void OnWeaponPlayButtonClickEvent()
+        {
+            // A vehicle with no weapon ignores both the panel button and the input-system weapon
+            // button.
+            if (vehiclesController.currentVehicleCustomizationController.weaponController == null)
+            {
+                return;
+            }
+
+            vehiclesController.currentVehicleCustomizationController.weaponController.Play();
+            level.play.weaponLoad.Consume();
+	        SingletonMonoBehaviour<AudioSystem>.Instance.PlayAudioClip("OnWeaponPlay", AudioLayer.UI, false);
+        }
+
+        protected override void AddListeners()
+        {
+            base.AddListeners();
+            VehicleCollisionBehaviour.VehicleTriggerEnterEvent += OnVehicleCollisionEvent;
+            InputPanelsController.PauseButtonClickEvent += OnPauseButtonClickEvent;
+            WeaponPanelController.PlayButtonClickEvent += OnWeaponPlayButtonClickEvent;
+			// The same handler listens to two sources, the UI panel and the input system.
+			InputSystem.WeaponButtonClickEvent += OnWeaponPlayButtonClickEvent;
+		}
+
+        protected override void RemoveListeners()
+        {
+            base.RemoveListeners();
+            VehicleCollisionBehaviour.VehicleTriggerEnterEvent -= OnVehicleCollisionEvent;
+            InputPanelsController.PauseButtonClickEvent -= OnPauseButtonClickEvent;
+            WeaponPanelController.PlayButtonClickEvent -= OnWeaponPlayButtonClickEvent;
+			InputSystem.WeaponButtonClickEvent -= OnWeaponPlayButtonClickEvent;
+		}
+        
+        private void ApplyEnergyConsumptionSystem()
+        {
+            if (EnergyConsumptionSystem.CanApply(level.play.energy))
+            {
+                EnergyConsumptionSystem.Apply(level.play, vehicleController.Speed);
+            }
+            else
+            {
+                // When the energy check fails, the level leaves this state for the no-battery
+                // countdown instead of consuming energy.
+                levelController.ToNoBatteryState();
+            }
+        }
+
+        private void ApplyBoostSystems()
+        {
+            if (BoostConsumptionSystem.CanApply(level.play.boost))
+            {
+                BoostConsumptionSystem.Apply(level.play);
+            }
+            
+            // Consumption and regeneration are checked separately, so both can run in the same
+            // tick if both checks pass.
+            if (BoostRegenerationSystem.CanApply(level.play.boost))
+            {
+                BoostRegenerationSystem.Apply(level.play);
+            }
+        }
+        
+        /// <summary>
+        /// While speed stays above the threshold, overspeed coins accumulate every 0.1 s and are
+        /// shown live. They are banked into coins only when the streak ends, then cleared.
+        /// </summary>
+        private IEnumerator OverspeedRoutine()
+        {
+            while (OverspeedCoinsSystem.CanApply(vehicleController.Speed))
+            {
+                OverspeedCoinsSystem.Apply();
+                level.play.overSpeedCoins = OverspeedCoinsSystem.Value;
+                yield return new WaitForSeconds(0.1f);
+            }
+            
+            // If the state exits mid-streak, StopAllCoroutines skips these lines, so the pending
+            // overspeed coins are never banked.
+            level.play.coins.IncreaseValue(OverspeedCoinsSystem.Value);
+            level.play.overSpeedCoins = 0;
+            OverspeedCoinsSystem.Reset();
+        }
+        
+        private void ApplyInputSystem()
+         {
+             // Boost input is forced to 0 when no boost is left, so an empty tank cannot boost.
+             vehicleController.SetInput(new InputData(
+                 SingletonMonoBehaviour<InputSystem>.Instance.gas,
+                 SingletonMonoBehaviour<InputSystem>.Instance.brake,
+                 SingletonMonoBehaviour<InputSystem>.Instance.steer,
+                 level.play.boost.HasAny ? SingletonMonoBehaviour<InputSystem>.Instance.boost : 0f,
+                 SingletonMonoBehaviour<InputSystem>.Instance.pitch));
+         }
+
+        private void ApplyWeaponLoadingSystem()
+        {
+            if (WeaponLoadingSystem.CanApply(level.play))
+            {
+                WeaponLoadingSystem.Apply(level.play);
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class VehicleCollisionBehaviour : MonoBehaviour {
+    public delegate void VehicleTriggerEnterEventHandler(GameObject obj);
+
+    /// <summary>
+    /// Starts with an empty handler so raising the event with no subscribers never throws.
+    /// </summary>
+    public static event VehicleTriggerEnterEventHandler VehicleTriggerEnterEvent = (a) => { };
+
+    private void OnTriggerEnter(Collider collider) {
+        if (collider.gameObject.layer == 8) {
+            VehicleTriggerEnterEvent(collider.gameObject);
+        } 
+    }
+}
