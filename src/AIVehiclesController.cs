@@ -86,6 +86,7 @@ public class AIVehiclesController : BaseMonoBehaviour
         // Only the yaw comes from the spawn point. The prefab's own X and Z tilt are kept.
         vehicle.transform.rotation = Quaternion.Euler(vehicle.transform.rotation.eulerAngles.x, spawnPoint.transform.rotation.eulerAngles.y, vehicle.transform.rotation.eulerAngles.z);
         vehicle.GetComponent<RCC_AICarController>().Init(vehicleID, target);
+        vehicle.GetComponent<AIVehicleCollisionBehaviour>().Init(vehicleID);
         vehicle.SetActive(true);
         // Freezes the car right after activating it, so it stays put until EnableVehicles releases
         // it.

@@ -19,6 +19,7 @@ public class GameController : StateMachine
     levelController.Init();
 
     game = new Game();
+    FirebaseSystem.Init();
     ToLocalInitState();
   }
 

@@ -114,7 +114,7 @@ namespace LevelStates
                 levelScreenController.inputPanelsController.ShowChopperInputInfoPanel();
             }
 
-            if (playerData.customizationData.GetVehicleCustomizationDataByVehicleID(level.vehicleID).HasWeapon)
+            if (playerData.customizationData.GetVehicleCustomizationDataByVehicleID(level.vehicleID)?.HasWeapon == true)
             {
                 levelScreenController.weaponPanelController.Show(level.play.weaponLoad);
             }

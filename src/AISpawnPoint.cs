@@ -1,0 +1,8 @@
+public enum AISpawnPoint
+{
+    One,
+    Two,
+    Three,
+    Four,
+    Five
+}

@@ -1,0 +1,5 @@
+public enum AccessoryPosition
+{
+    Front,
+    Side
+}

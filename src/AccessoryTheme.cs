@@ -1,0 +1,5 @@
+public enum AccessoryTheme
+{
+    Military,
+    Party
+}

@@ -1,0 +1,8 @@
+public enum AccessoryType
+{
+    CannonBall,
+    Hammer,
+    Bumper,
+    Spoiler,
+    Flag
+}

@@ -1,0 +1,6 @@
+public enum AudioLayer
+{
+    Music,
+    Gameplay,
+    UI
+}

@@ -1,0 +1,4 @@
+public enum CollectableMask
+{
+    Collectable = 8
+}

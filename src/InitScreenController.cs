@@ -1,0 +1,2 @@
+public class InitScreenController : BaseMonoBehaviour {
+}

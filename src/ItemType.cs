@@ -1,0 +1,9 @@
+public enum ItemType
+{
+    None,
+    Vehicle,
+    Prize,
+    IAPItem,
+    Accessory,
+    Skin
+}

@@ -1,0 +1,6 @@
+public enum LaunchMode
+{
+    Production,
+    Tutorial,
+    Test
+}

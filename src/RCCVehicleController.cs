@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives a vehicle through its RCC car controller.
+/// </summary>
+[RequireComponent(typeof(RCC_CarControllerV3))]
+public class RCCVehicleController : MonoBehaviour, IVehicleController
+{
+    private RCC_CarControllerV3 carController;
+    private Rigidbody rb;
+
+    public float Speed
+    {
+        get { return carController.speed; }
+    }
+
+    public Rigidbody RB
+    {
+        get { return rb; }
+    }
+
+    public Transform Transform
+    {
+        get { return transform; }
+    }
+
+    private void Awake()
+    {
+        carController = GetComponent<RCC_CarControllerV3>();
+        rb = GetComponent<Rigidbody>();
+    }
+
+    public void EnableController()
+    {
+        carController.canControl = true;
+    }
+
+    public void DisableController()
+    {
+        carController.canControl = false;
+    }
+
+    public void EnableEngine()
+    {
+        carController.EnableEngine();
+    }
+
+    public void DisableEngine()
+    {
+        carController.DisableEngine();
+    }
+
+    public void SetInput(InputData inputData)
+    {
+        carController.gasInput = inputData.gas;
+        carController.brakeInput = inputData.brake;
+        carController.steerInput = inputData.steer;
+        carController.handbrakeInput = inputData.handbrake;
+        carController.boostInput = inputData.boost;
+    }
+}

@@ -1,0 +1,6 @@
+public enum SkinID
+{
+    Default,
+    Red,
+    Blue
+}

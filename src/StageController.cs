@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StageController : BaseMonoBehaviour
+{
+    [Header("StageController")]
+    public Transform spawnPoint;
+}

@@ -1,0 +1,6 @@
+public enum StageType
+{
+    Garage,
+    House,
+    Arena
+}

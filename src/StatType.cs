@@ -1,0 +1,6 @@
+public enum StatType
+{
+    Energy,
+    Boost,
+    WeaponLoad
+}

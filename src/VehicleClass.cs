@@ -1,0 +1,6 @@
+public enum VehicleClass
+{
+    Car,
+    Tank,
+    Helicopter
+}

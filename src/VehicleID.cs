@@ -1,0 +1,12 @@
+public enum VehicleID
+{
+    Travis,
+    Monster,
+    Medic,
+    Chief,
+    Iceberg,
+    PD,
+    Bull,
+    Tiger,
+    Chopper
+}
