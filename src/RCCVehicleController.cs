@@ -50,8 +50,16 @@ public class RCCVehicleController : MonoBehaviour, IVehicleController
         carController.DisableEngine();
     }
 
+    /// <summary>
+    /// The keyboard drives instead of the on-screen controls while any of its keys is in use.
+    /// </summary>
     public void SetInput(InputData inputData)
     {
+        if (SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData.IsInUse)
+        {
+            inputData = SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData;
+        }
+
         carController.gasInput = inputData.gas;
         carController.brakeInput = inputData.brake;
         carController.steerInput = inputData.steer;

@@ -5,8 +5,8 @@ namespace GameStates
     public override void Enter()
     {
       base.Enter();
-      levelController.ToLevelStartState(game.catalog, game.levelsData, game.player.playerData, game.level);
       levelScreenController.Show(game.level.gameMode, game.level.play);
+      levelController.ToLevelStartState(game.catalog, game.levelsData, game.player.playerData, game.level);
       moreGamesPanelController.Hide();
     }
 

@@ -52,7 +52,14 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Behaviours())
                 if (Live(mb) && mb.started) mb.Message("Update", null);
             RunCoroutines(false);
-            Frame?.Invoke();
+            try
+            {
+                Frame?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
             foreach (MonoBehaviour mb in Behaviours())
                 if (Live(mb) && mb.started) mb.Message("LateUpdate", null);
             RunCoroutines(true);
