@@ -171,7 +171,9 @@ public static class Scenes
     {
         foreach (LoadingPanelController loadingPanel in root.GetComponentsInChildren<LoadingPanelController>(true))
         {
-            Set(loadingPanel, "icons", Enumerable.Range(1, 4).Select(i => Child(loadingPanel.transform, "icon" + i).AddComponent<Image>()).ToList());
+            List<Image> icons = Enumerable.Range(1, 4).Select(i => Child(loadingPanel.transform, "icon" + i).AddComponent<Image>()).ToList();
+            icons.ForEach(icon => icon.gameObject.SetActive(false));
+            Set(loadingPanel, "icons", icons);
         }
         foreach (ToggleGroupController toggleGroup in root.GetComponentsInChildren<ToggleGroupController>(true))
         {

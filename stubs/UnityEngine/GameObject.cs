@@ -75,7 +75,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour mb && notifiedActive) mb.Activate();
+            if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
             return c;
         }
 

@@ -44,7 +44,7 @@ namespace UnityEngine
                 awoken = true;
                 Message("Awake", null);
             }
-            if (enabledSelf && !destroyed && gameObject.notifiedActive) SetEnableState(true);
+            if (enabledSelf && !destroyed && gameObject.activeInHierarchy) SetEnableState(true);
         }
 
         internal void Deactivate() { SetEnableState(false); }
