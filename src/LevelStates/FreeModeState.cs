@@ -10,6 +10,8 @@ namespace LevelStates
     /// </summary>
     public class FreeModeState : BaseState
     {
+	    private bool isOverspeeding;
+
 	    public FreeModeState() { }
 
 	    public override void Enter()
@@ -29,6 +31,7 @@ namespace LevelStates
             vehicleController.DisableEngine();
             levelScreenController.inputPanelsController.Hide();
             StopAllCoroutines();
+            isOverspeeding = false;
         }
 
         public override void Play()
@@ -36,10 +39,8 @@ namespace LevelStates
             ApplyInputSystem();
             
             ApplyEnergyConsumptionSystem();
-            // CanApply is checked on every tick. If it passes again while an OverspeedRoutine is
-            // still looping, another routine starts, and both drive the shared
-            // OverspeedCoinsSystem.
-            if (OverspeedCoinsSystem.CanApply(vehicleController.Speed))
+            // One OverspeedRoutine at a time drives the shared OverspeedCoinsSystem.
+            if (!isOverspeeding && OverspeedCoinsSystem.CanApply(vehicleController.Speed))
             {
                 StartCoroutine(OverspeedRoutine());
             }
@@ -123,16 +124,17 @@ namespace LevelStates
         }
         
         /// <summary>
-        /// While speed stays above the threshold, overspeed coins accumulate every 0.1 s and are
+        /// While speed stays above the threshold, overspeed coins accumulate every frame and are
         /// shown live. They are banked into coins only when the streak ends, then cleared.
         /// </summary>
         private IEnumerator OverspeedRoutine()
         {
+            isOverspeeding = true;
             while (OverspeedCoinsSystem.CanApply(vehicleController.Speed))
             {
                 OverspeedCoinsSystem.Apply();
                 level.play.overSpeedCoins = OverspeedCoinsSystem.Value;
-                yield return new WaitForSeconds(0.1f);
+                yield return null;
             }
             
             // If the state exits mid-streak, StopAllCoroutines skips these lines, so the pending
@@ -140,6 +142,7 @@ namespace LevelStates
             level.play.coins.IncreaseValue(OverspeedCoinsSystem.Value);
             level.play.overSpeedCoins = 0;
             OverspeedCoinsSystem.Reset();
+            isOverspeeding = false;
         }
         
         private void ApplyInputSystem()
