@@ -166,7 +166,10 @@ public static class Scenes
         Set(levelScreen, "overspeedPanel", Get<Text>(levelScreen, "overspeedText").transform.parent.gameObject);
     }
 
-    /// <summary>Lists a scene file would hold: loading icons and one toggle button per option.</summary>
+    /// <summary>
+    /// What a scene file would hold beyond plain fields: loading icons, one toggle button per
+    /// option, the rate-us buttons inside their step's panel and the list templates' parts.
+    /// </summary>
     static void SetLists(GameObject root)
     {
         foreach (LoadingPanelController loadingPanel in root.GetComponentsInChildren<LoadingPanelController>(true))
@@ -181,6 +184,15 @@ public static class Scenes
             Type options = name.StartsWith("skins") ? typeof(SkinID) : name.StartsWith("cameraMode") ? typeof(CameraMode) : name.StartsWith("quality") ? typeof(QualityLevel) : typeof(AudioMode);
             string[] names = name.StartsWith("inputMode") ? new[] { InputMode.Joystick.ToString(), InputMode.Tilt.ToString() } : Enum.GetNames(options);
             Set(toggleGroup, "buttons", names.Select(option => NewButton(toggleGroup.transform, option)).ToList());
+        }
+        foreach (RateUsPanelController rateUs in root.GetComponentsInChildren<RateUsPanelController>(true))
+        {
+            foreach (string step in new[] { "like", "why" })
+            {
+                Transform panel = Get<BaseMonoBehaviour>(rateUs, step + "Panel").transform;
+                Get<Button>(rateUs, step + "YesButton").transform.SetParent(panel, false);
+                Get<Button>(rateUs, step + "NoButton").transform.SetParent(panel, false);
+            }
         }
         foreach (IAPMarketScreenController market in root.GetComponentsInChildren<IAPMarketScreenController>(true))
         {
