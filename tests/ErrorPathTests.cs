@@ -1,0 +1,71 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using Xunit;
+
+/// <summary>What the game does when the backend or the ad network says no.</summary>
+public class ErrorPathTests
+{
+    [Fact]
+    public void AdLoadsStopAfterFourFailuresAndNeverResumeWithoutASuccess()
+    {
+        TestGame.Reset();
+        MobileAds.FailLoads = true;
+        string log = TestGame.Launch() + TestGame.Run("wait 5");
+        Assert.True(TestGame.Shows("TitleScreen"));
+        Assert.Equal(8, Regex.Matches(log, "No fill").Count);
+
+        MobileAds.FailLoads = false;
+        log = TestGame.Click("TitleScreen/rewardedVideoButton") + TestGame.Run("wait 5");
+        Assert.DoesNotContain("shown", log);
+        Assert.False(TestGame.Shows("PopUp"));
+        Assert.Equal(500, TestGame.BackendCoins());
+    }
+
+    [Fact]
+    public void RejectedPurchasesLeaveTheBackendAsItWas()
+    {
+        TestGame.Reset();
+        TestGame.Login();
+        Player player = TestGame.Value(PlayerService.GetPlayer());
+        CatalogItem monster = TestGame.Value(CatalogService.GetCatalogItem("Monster"));
+        Assert.False(VehiclePurchasingSystem.CanApply(player.coins, monster));
+        Assert.StartsWith("Insufficient funds", TestGame.Rejection(VehiclePurchasingSystem.Apply(player, monster)).Message);
+        Assert.StartsWith("Wrong price", TestGame.Rejection(InventoryService.PurchaseItem("Travis", CurrencyCode.CO, 5)).Message);
+        Assert.Empty(TestGame.Backend().UserInventory);
+
+        Catalog catalog = TestGame.Value(CatalogService.GetCatalog());
+        player.playerData.customizationData.Init(catalog);
+        var cart = new VehicleCustomizationCart();
+        cart.SetInitialCustomizationData(catalog, player.playerData.customizationData.GetVehicleCustomizationDataByVehicleID(VehicleID.Travis));
+        cart.currentCustomizationData.SetAccessory(catalog.GetAccessoryByID("TravisCannonBall"));
+        cart.currentCustomizationData.SetSkin(SkinID.Red);
+        Assert.True(VehicleCustomizationPurchaseSystem.CanApply(player, cart));
+        TestGame.Value(CurrencyService.SubstractCurrency(CurrencyCode.CO, 200));
+
+        bool refused = false;
+        VehicleCustomizationPurchaseSystem.Apply(player, cart).Catch(e => refused = true);
+        Assert.True(refused);
+        Assert.Equal(300, TestGame.BackendCoins());
+        Assert.Equal(100, player.coins.value);
+        Assert.True(player.playerData.customizationData.GetVehicleCustomizationDataByVehicleID(VehicleID.Travis).HasWeapon);
+    }
+
+    [Fact]
+    public void AFailedPlayerLoadStillReachesTheTitleWithAFreshPlayer()
+    {
+        TestGame.Reset();
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayFabPlayers.json"),
+            "{\"" + SystemInfo.deviceUniqueIdentifier + "\": {\"Inventory\": [], \"VirtualCurrency\": {\"CO\": 80}, \"Data\": {\"SettingsData\": \"{broken\"}}}");
+        string log = TestGame.Launch();
+
+        Assert.True(TestGame.Shows("TitleScreen"));
+        Assert.Contains("Exception", log);
+        Assert.Equal("0", TestGame.Text("TitleScreen/playerCoinsPanel/coinsText"));
+        Assert.Equal(80, TestGame.BackendCoins());
+        Assert.Single(TestGame.Backend().UserInventory, item => item.ItemId == "Travis");
+        Assert.Equal(1, TestGame.Value(PlayerDataService.GetPlayerData()).analyticsData.totalSessions);
+    }
+}
