@@ -155,6 +155,7 @@ public class LevelTests
         TestGame.Run("wait 3.5");
         Assert.False(TestGame.Shows(HUD + "inputPanels/chopperInputPanel/infoPanel"));
         Assert.True(TestGame.Shows(HUD + "inputPanels/chopperInputPanel/gasButton"));
+        Assert.IsType<LevelStates.FreeModeState>(TestGame.Current<LevelController>());
     }
 
     [Fact]
