@@ -42,7 +42,7 @@ public static class TestGame
         Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Clear();
         Zero(typeof(SingletonScriptableObject<Config>), null, "instance");
         Zero(typeof(BoostRegenerationSystem), null, "regenerationTime");
-        Zero(typeof(FirebaseMessaging), null, "TokenReceived", "MessageReceived");
+        Zero(typeof(FirebaseMessaging), null, "tokenReceived", "MessageReceived");
         Zero(typeof(Ad), RewardBasedVideoAd.Instance, "OnAdLoaded", "OnAdFailedToLoad", "OnAdClosed", "loaded");
         Zero(typeof(RewardBasedVideoAd), RewardBasedVideoAd.Instance, "OnAdRewarded");
         FieldInfo frame = typeof(Engine).GetField("Frame", ALL);

@@ -1,4 +1,4 @@
-// Stand-in for Firebase Cloud Messaging (no messaging service here): the host raises tokens and messages.
+// Stand-in for Firebase Cloud Messaging (no messaging service here): a token on subscription; the host raises the rest.
 using System;
 
 namespace Firebase.Messaging
@@ -20,12 +20,23 @@ namespace Firebase.Messaging
 
     public static class FirebaseMessaging
     {
-        public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
+        static EventHandler<TokenReceivedEventArgs> tokenReceived;
+
+        // The device's registration token reaches each new subscriber, as the service delivers it.
+        public static event EventHandler<TokenReceivedEventArgs> TokenReceived
+        {
+            add
+            {
+                tokenReceived += value;
+                value(null, new TokenReceivedEventArgs { Token = "token-" + UnityEngine.SystemInfo.deviceUniqueIdentifier });
+            }
+            remove { tokenReceived -= value; }
+        }
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
 
         public static void ReceiveToken(string token)
         {
-            TokenReceived?.Invoke(null, new TokenReceivedEventArgs { Token = token });
+            tokenReceived?.Invoke(null, new TokenReceivedEventArgs { Token = token });
         }
 
         public static void ReceiveMessage(string from)
