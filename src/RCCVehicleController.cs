@@ -55,9 +55,10 @@ public class RCCVehicleController : MonoBehaviour, IVehicleController
     /// </summary>
     public void SetInput(InputData inputData)
     {
-        if (SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData.IsInUse)
+        InputData keyboardInputData = SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData;
+        if (keyboardInputData.IsInUse)
         {
-            inputData = SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData;
+            inputData = keyboardInputData;
         }
 
         carController.gasInput = inputData.gas;

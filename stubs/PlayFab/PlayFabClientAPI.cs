@@ -53,9 +53,17 @@ namespace PlayFab
             File.WriteAllText(PlayersPath, JsonConvert.SerializeObject(players));
         }
 
+        const string NOT_LOGGED_IN = "Must be logged in to call this method";
+
         static void Fail(Action<PlayFabError> onError, string message)
         {
             onError?.Invoke(new PlayFabError { ErrorMessage = message });
+        }
+
+        static bool LoggedIn(Action<PlayFabError> onError)
+        {
+            if (customId == null) Fail(onError, NOT_LOGGED_IN);
+            return customId != null;
         }
 
         class Refusal : Exception
@@ -73,7 +81,7 @@ namespace PlayFab
             {
                 if (customId == null || !players.TryGetValue(customId, out player))
                 {
-                    throw new Refusal("Must be logged in to call this method");
+                    throw new Refusal(NOT_LOGGED_IN);
                 }
                 result = work(player);
             }
@@ -117,13 +125,8 @@ namespace PlayFab
 
         public static void GetCatalogItems(GetCatalogItemsRequest request, Action<GetCatalogItemsResult> onResult, Action<PlayFabError> onError)
         {
-            if (customId == null)
-            {
-                Fail(onError, "Must be logged in to call this method");
-                return;
-            }
             var catalog = GetCatalog(request.CatalogVersion);
-            if (catalog != null)
+            if (LoggedIn(onError) && catalog != null)
             {
                 onResult(new GetCatalogItemsResult { Catalog = catalog });
             }
@@ -131,12 +134,10 @@ namespace PlayFab
 
         public static void GetTitleData(GetTitleDataRequest request, Action<GetTitleDataResult> onResult, Action<PlayFabError> onError)
         {
-            if (customId == null)
+            if (LoggedIn(onError))
             {
-                Fail(onError, "Must be logged in to call this method");
-                return;
+                onResult(new GetTitleDataResult { Data = Seed.TitleData.Where(pair => request.Keys == null || request.Keys.Contains(pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value) });
             }
-            onResult(new GetTitleDataResult { Data = Seed.TitleData.Where(pair => request.Keys == null || request.Keys.Contains(pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value) });
         }
 
         public static void GetUserInventory(GetUserInventoryRequest request, Action<GetUserInventoryResult> onResult, Action<PlayFabError> onError)

@@ -71,10 +71,15 @@ namespace UnityEngine
                 if (!co.done && co.Ready(endOfFrame)) co.Advance();
         }
 
-        public static void Reset()
+        static void DestroyScene()
         {
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null) Object.Destroy(go);
+        }
+
+        public static void Reset()
+        {
+            DestroyScene();
             objects.Clear();
             coroutines.Clear();
             operations.Clear();
@@ -94,8 +99,7 @@ namespace UnityEngine
 
         public static void LoadScene(int buildIndex)
         {
-            foreach (GameObject go in objects.ToArray())
-                if (go.transform.parent == null) Object.Destroy(go);
+            DestroyScene();
             SceneManager.current = buildIndex;
             if (scenes.TryGetValue(buildIndex, out Action build)) build();
             else Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded: the host registered no builder for it.");
@@ -106,26 +110,19 @@ namespace UnityEngine
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
             if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
             {
-                Send(a, "OnTriggerEnter", cb);
-                Send(b, "OnTriggerEnter", ca);
+                a.SendMessage("OnTriggerEnter", cb);
+                b.SendMessage("OnTriggerEnter", ca);
             }
             else
             {
-                Send(a, "OnCollisionEnter", new Collision(b, cb));
-                Send(b, "OnCollisionEnter", new Collision(a, ca));
+                a.SendMessage("OnCollisionEnter", new Collision(b, cb));
+                b.SendMessage("OnCollisionEnter", new Collision(a, ca));
             }
-        }
-
-        static void Send(GameObject go, string message, object arg)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) mb.Message(message, arg);
         }
 
         public static void SendMessageToAll(string methodName, object arg)
         {
-            foreach (GameObject go in objects.ToArray()) Send(go, methodName, arg);
+            foreach (GameObject go in objects.ToArray()) go.SendMessage(methodName, arg);
         }
     }
 }

@@ -139,7 +139,6 @@ namespace UnityEngine
         {
             switch (waitFor)
             {
-                case null: return !endOfFrame && Time.frameCount > waitFrame;
                 case WaitForEndOfFrame _: return endOfFrame;
                 case WaitForSeconds _: return !endOfFrame && Time.time >= waitUntil;
                 case Coroutine c: return !endOfFrame && c.done;
