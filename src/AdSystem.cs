@@ -23,6 +23,8 @@ public class AdSystem : SingletonMonoBehaviour<AdSystem>
     #region Setup
     public void Init(string id)
     {
+        if (interstitialAd != null) return;
+
         MobileAds.Initialize(id);
 
         UnityAds.SetGDPRConsentMetaData(true);

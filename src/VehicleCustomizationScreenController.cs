@@ -17,6 +17,12 @@ public class VehicleCustomizationScreenController : BaseMonoBehaviour {
     public delegate void ReturnButtonClickEventHandler();
     public static event ReturnButtonClickEventHandler ReturnButtonClickEvent = () => { };
 
+    private Player player;
+
+    void Update() {
+        coinsText.text = player.coins.value.ToString();
+    }
+
     public override void Init() {
         base.Init();
         frontAccessoriesPanelController.Init();
@@ -33,6 +39,7 @@ public class VehicleCustomizationScreenController : BaseMonoBehaviour {
             base.Show();
         }
         VehicleCustomizationData customizationData = cart.currentCustomizationData;
+        this.player = player;
         coinsText.text = player.coins.value.ToString();
         frontAccessoriesPanelController.Show(AccessoryPosition.Front, accessories, customizationData.frontAccessory);
         sideAccessoriesPanelController.Show(AccessoryPosition.Side, accessories, customizationData.sideAccessory);

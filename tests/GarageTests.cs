@@ -107,6 +107,7 @@ public class GarageTests
         TestGame.Run("wait 0.2");
         Assert.Equal(300, TestGame.Find<GameController>().game.player.coins.value);
         Assert.Equal(300, TestGame.BackendCoins());
+        Assert.Equal("300", TestGame.Text(CUSTOMIZATION + "coinsText"));
         TestGame.Click("PopUp/button");
         Assert.True(TestGame.Shows("StageSelectionScreen"));
         VehicleCustomizationData saved = SavedCustomization(VehicleID.Travis);

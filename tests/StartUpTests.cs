@@ -119,6 +119,11 @@ public class StartUpTests
         TestGame.Click("NoConnectionScreen/tryAgainButton");
         TestGame.WaitFor("TitleScreen", 10);
         Assert.True(TestGame.Shows("TitleScreen"));
+        TestGame.Click("TitleScreen/rewardedVideoButton");
+        TestGame.Run("wait 0.5");
+        Assert.Equal("You've got 100 extra coins", TestGame.Text("PopUp/messageText"));
+        Assert.Equal("600", TestGame.Text("TitleScreen/playerCoinsPanel/coinsText"));
+        Assert.Equal(600, TestGame.BackendCoins());
 
         TestGame.Reset();
         Config.Instance.catalogVersion = "9.9";
