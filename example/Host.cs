@@ -27,6 +27,22 @@ public static class Host
         return Capture(() => { Engine.LoadScene(0); Step(); });
     }
 
+    /// <summary>
+    /// What the one who starts a Test launch sets: the level, as "STAGE MODE VEHICLE" by their enum
+    /// names (House Free Medic), and new settings.
+    /// </summary>
+    public static void SetTestLevel(string level)
+    {
+        string[] words = level.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        Config.testLevelData = new TestLevelData
+        {
+            stageType = (StageType)Enum.Parse(typeof(StageType), words[0]),
+            gameMode = (GameMode)Enum.Parse(typeof(GameMode), words[1]),
+            vehicleID = (VehicleID)Enum.Parse(typeof(VehicleID), words[2])
+        };
+        Config.settingsData = new SettingsData();
+    }
+
     public static string Run(string command)
     {
         return Capture(() => Do(command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
@@ -205,6 +221,9 @@ public static class Host
             case "wait":
                 Wait(Number(arg));
                 return;
+            case "push":
+                Firebase.Messaging.FirebaseMessaging.ReceiveMessage(arg);
+                break;
             case "offline":
                 Engine.Offline = arg == "on";
                 break;

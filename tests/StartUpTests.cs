@@ -71,10 +71,9 @@ public class StartUpTests
         TextWriter console = Console.Out;
         Console.SetOut(output);
         FirebaseMessaging.ReceiveToken("token-1");
-        FirebaseMessaging.ReceiveMessage("sender-1");
         Console.SetOut(console);
         Assert.Contains("token-1", output.ToString());
-        Assert.Contains("sender-1", output.ToString());
+        Assert.Contains("Received a new message from: sender-1", TestGame.Run("push sender-1"));
     }
 
     [Fact]
@@ -147,14 +146,15 @@ public class StartUpTests
 
         TestGame.Reset();
         Config.Instance.launchMode = LaunchMode.Test;
-        Config.testLevelData = new TestLevelData { stageType = StageType.House, gameMode = GameMode.Free, vehicleID = VehicleID.Travis };
-        Config.settingsData = new SettingsData();
+        Host.SetTestLevel("House Free Medic");
         Host.Start(TestGame.Folder);
         TestGame.Run("wait 1.1", "click LoadScreen/privacyPanel/acceptButton");
         TestGame.WaitFor("LevelScreen", 5);
         Assert.True(TestGame.Shows("LevelScreen"));
         Assert.True(TestGame.Shows("Game/Level/House"));
-        Assert.True(TestGame.Shows("Game/Level/Vehicles/Travis"));
+        Assert.True(TestGame.Shows("Game/Level/Vehicles/Medic"));
+        Assert.False(TestGame.Shows("Game/Level/Vehicles/Travis"));
+        Assert.Same(Host.Find("Game/Level/Vehicles/Medic"), TestGame.Find<LevelController>().vehiclesController.currentVehicle);
         TestGame.Run("wait 3");
         Assert.True(TestGame.Shows("LevelScreen/inputPanels/joystickInputPanel"));
         Assert.False(TestGame.Shows("TitleScreen"));

@@ -96,6 +96,7 @@ namespace GameStates
       game.level.stageType = Config.testLevelData.stageType;
       game.level.gameMode = Config.testLevelData.gameMode;
       game.level.vehicleID = Config.testLevelData.vehicleID;
+      levelController.vehiclesController.Show(game.level.vehicleID, levelController.GarageStageController.spawnPoint, null);
     }
   }
 }
