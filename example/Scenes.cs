@@ -301,10 +301,12 @@ public static class Scenes
         return trigger;
     }
 
+    /// <summary>A point at the position that faces its parent's centre (the arena's shots and rivals).</summary>
     static Transform Point(Transform parent, string name, Vector3 position)
     {
         Transform point = Child(parent, name).transform;
         point.localPosition = position;
+        point.LookAt(parent);
         return point;
     }
 

@@ -12,6 +12,11 @@ public class ArenaTests
         return Host.Find(RIVALS + rival + "(Clone)").GetComponent<RCC_CarControllerV3>().canControl;
     }
 
+    static float Distance(string rival)
+    {
+        return Vector3.Distance(Host.Find(RIVALS + rival + "(Clone)").transform.position, Host.Find("Game/Level/Vehicles/Travis").transform.position);
+    }
+
     [Fact]
     public void ArenaFlyoverRivalsWinGameOverAndRespawn()
     {
@@ -24,6 +29,9 @@ public class ArenaTests
         TestGame.Run("wait 3");
         Assert.All(Rivals, rival => Assert.True(Released(rival)));
         Assert.Equal("5 / 5", TestGame.Text("LevelScreen/rivalsPanel/rivalsValueText"));
+        float[] distances = Rivals.Select(Distance).ToArray();
+        TestGame.Run("wait 1");
+        Assert.All(Rivals, rival => Assert.True(Distance(rival) < distances[System.Array.IndexOf(Rivals, rival)] - 1f));
 
         TestGame.Run("touch " + RIVALS + "Monster(Clone) Game/Level/Arena/DeadZone");
         Assert.Equal("4 / 5", TestGame.Text("LevelScreen/rivalsPanel/rivalsValueText"));

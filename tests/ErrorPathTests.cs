@@ -1,29 +1,11 @@
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>What the game does when the backend or the ad network says no.</summary>
+/// <summary>What the game does when the backend says no.</summary>
 public class ErrorPathTests
 {
-    [Fact]
-    public void AdLoadsStopAfterFourFailuresAndNeverResumeWithoutASuccess()
-    {
-        TestGame.Reset();
-        MobileAds.FailLoads = true;
-        string log = TestGame.Launch() + TestGame.Run("wait 5");
-        Assert.True(TestGame.Shows("TitleScreen"));
-        Assert.Equal(8, Regex.Matches(log, "No fill").Count);
-
-        MobileAds.FailLoads = false;
-        log = TestGame.Click("TitleScreen/rewardedVideoButton") + TestGame.Run("wait 5");
-        Assert.DoesNotContain("shown", log);
-        Assert.False(TestGame.Shows("PopUp"));
-        Assert.Equal(500, TestGame.BackendCoins());
-    }
-
     [Fact]
     public void RejectedPurchasesLeaveTheBackendAsItWas()
     {

@@ -177,6 +177,7 @@ public class GarageTests
         TestGame.Click(PACK + "#1");
         TestGame.Run("wait 0.2");
         Assert.Equal("Extra Coins", TestGame.Text("PopUp/titleText"));
+        Assert.StartsWith("You've got 5,000 coins to spend!", TestGame.Text("PopUp/messageText"));
         Assert.Equal("5500", TestGame.Text("IAPMarketScreen/coinsText"));
         Assert.Equal(5500, TestGame.BackendCoins());
         Assert.True(TestGame.Find<GameController>().game.level.session.hasMadePurchase);

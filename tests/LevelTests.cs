@@ -53,6 +53,7 @@ public class LevelTests
             Assert.False(Host.Find("Game/Level/House/" + coin).GetComponent<Collider>().enabled);
             Assert.False(Host.Find("Game/Level/House/" + coin).GetComponent<Renderer>().enabled);
         }
+        Touch("Coin25");
         Assert.Equal("675", TestGame.Text(HUD + "coinsPanel/coinsValueText"));
 
         TestGame.Click("LevelScreen/weaponPanel/playButton");
@@ -87,11 +88,13 @@ public class LevelTests
 
         TestGame.Run("down " + JOYSTICK + "gasButton");
         TestGame.WaitFor("NoBatteryScreen", 60);
+        int overspeed = OverspeedCoinsSystem.Value;
+        Assert.True(overspeed > 0);
         Assert.Equal("5", TestGame.Text("NoBatteryScreen/countdownText"));
         TestGame.Click("NoBatteryScreen/continueButton");
         TestGame.Run("wait 4");
         Assert.True(TestGame.Shows(JOYSTICK + "gasButton"));
-        Assert.Equal(coins, Play.coins.value);
+        Assert.Equal(coins + overspeed, Play.coins.value);
         Assert.InRange(Play.energy.value, 95f, 100f);
 
         Play.energy.value = 0.01f;
@@ -108,8 +111,12 @@ public class LevelTests
     public void PauseContinuesResetsOrExits()
     {
         House();
-        TestGame.Run("down " + JOYSTICK + "gasButton", "wait 2", "up " + JOYSTICK + "gasButton", "down " + JOYSTICK + "brakeButton", "wait 1.5", "up " + JOYSTICK + "brakeButton");
+        Transform car = Host.Find(CAR).transform;
+        TestGame.Run("down " + JOYSTICK + "gasButton", "wait 2", "up " + JOYSTICK + "gasButton");
         TestGame.Click("LevelScreen/inputPanels/pauseButton");
+        Vector3 paused = car.position;
+        TestGame.Run("wait 1");
+        Assert.Equal(paused, car.position);
         Assert.True(TestGame.Shows("PauseScreen/resetButton"));
         Assert.False(TestGame.Shows(JOYSTICK + "gasButton"));
         TestGame.Click("PauseScreen/settingsButton");
@@ -122,11 +129,12 @@ public class LevelTests
         Assert.IsType<LevelStates.FreeModeState>(TestGame.Current<LevelController>());
         Assert.True(TestGame.Shows(JOYSTICK + "gasButton"));
 
-        Transform car = Host.Find(CAR).transform;
         Vector3 spawn = Host.Find("Game/Level/House/spawnPoint").transform.position;
         Assert.True(Vector3.Distance(car.position, spawn) > 1f);
-        TestGame.Run("click " + HUD + "inputPanels/pauseButton", "click Game/View/PauseScreen/resetButton");
+        int overspeed = Play.overSpeedCoins;
+        TestGame.Run("click " + HUD + "inputPanels/pauseButton", "click Game/View/PauseScreen/resetButton", "wait 1");
         Assert.Equal(0f, Vector3.Distance(car.position, spawn), 2);
+        Assert.Equal(overspeed, Play.overSpeedCoins);
         Assert.IsType<LevelStates.FreeModeState>(TestGame.Current<LevelController>());
         Assert.True(TestGame.Shows(JOYSTICK + "gasButton"));
 
@@ -199,7 +207,10 @@ public class LevelTests
 
         TestGame.Run("click Game/View/VehicleCustomizationScreen/returnButton", "click Game/View/VehicleSelectionScreen/vehicleSelectionPanel/selectButton", "click Game/View/StageSelectionScreen/houseButton", "wait 3.5");
         Assert.IsType<CameraStates.FollowState>(TestGame.Current<CameraController>());
+        Camera cam = Host.Find("Game/CameraRig/Camera").GetComponent<Camera>();
+        float fov = cam.fieldOfView;
         TestGame.Run("down " + JOYSTICK + "gasButton", "wait 3");
+        Assert.True(cam.fieldOfView > fov + 5f);
         Assert.True(Vector3.Distance(Host.Find("Game/Level/House/spawnPoint").transform.position, car.position) > 20f);
         Assert.InRange(Vector3.Distance(rig.position, car.position), 3f, 12f);
         Assert.True(Vector3.Dot(car.forward, car.position - rig.position) > 0f);
@@ -208,6 +219,7 @@ public class LevelTests
             "click Game/View/VehicleSelectionScreen/vehicleSelectionPanel/selectButton", "click Game/View/StageSelectionScreen/arenaButton", "wait 0.1");
         Assert.IsType<CameraStates.StaticState>(TestGame.Current<CameraController>());
         Assert.Equal(0f, Vector3.Distance(Host.Find("Game/Level/Arena/CameraHigh").transform.position, rig.position), 2);
+        Assert.True(Vector3.Dot(rig.forward, (Host.Find("Game/Level/Arena").transform.position - rig.position).normalized) > 0.99f);
         TestGame.Run("wait 6.2");
         Assert.Equal(0f, Vector3.Distance(Host.Find("Game/Level/Arena/CameraSide").transform.position, rig.position), 1);
         TestGame.Run("wait 3");

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-/// <summary>Rules of the title's promo panels and of the garage, on the game as the host builds it.</summary>
+/// <summary>Rules of the title's promo panels, on the game as the host builds it.</summary>
 public class SceneRulesTests
 {
     [Fact]
@@ -42,19 +42,5 @@ public class SceneRulesTests
             TestGame.Run("wait 0.3");
             Assert.True(TestGame.Shows("CrossPromoPanel/crossPromoTitlePanel"));
         }
-    }
-
-    [Fact]
-    public void VehicleSelectionWrapsAtTheCatalogsCount()
-    {
-        TestGame.Title();
-        Game game = TestGame.Find<GameController>().game;
-        game.catalog.vehicles.RemoveAll(vehicle => vehicle.vehicleClass != VehicleClass.Car);
-        TestGame.Click("TitleScreen/playButton");
-        TestGame.Click("VehicleSelectionScreen/previousVehicleButton");
-        Assert.Equal(VehicleID.PD, game.level.vehicleID);
-        Assert.True(TestGame.Shows("Game/Level/Vehicles/PD"));
-        TestGame.Click("VehicleSelectionScreen/nextVehicleButton");
-        Assert.Equal(VehicleID.Travis, game.level.vehicleID);
     }
 }

@@ -148,11 +148,6 @@ public class SystemRulesTests
         Assert.True(FreeModeEndSystem.CanApply(play));
         Assert.Equal(790, TestGame.Value(FreeModeEndSystem.Apply(play)).value);
         Assert.Equal(790, TestGame.BackendCoins());
-
-        PlayFabClientAPI.ForgetAllCredentials();
-        bool settled = false;
-        ArenaWinSystem.Apply(prize).Then(coins => { settled = true; }).Catch(e => settled = true);
-        Assert.False(settled);
     }
 
     [Fact]

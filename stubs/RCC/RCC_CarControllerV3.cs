@@ -1,4 +1,4 @@
-// Stand-in for Realistic Car Controller's car controller: no physics, a speed in km/h driven by the inputs.
+// Stand-in for Realistic Car Controller's car controller: no physics; a speed in km/h, read from and driven into the Rigidbody's velocity by the inputs.
 using UnityEngine;
 
 public class RCC_CarControllerV3 : MonoBehaviour
@@ -31,6 +31,13 @@ public class RCC_CarControllerV3 : MonoBehaviour
     void Update()
     {
         float dt = Time.deltaTime;
+        Rigidbody rb = GetComponent<Rigidbody>();
+        if (rb.isKinematic)
+        {
+            speed = 0f;
+            return;
+        }
+        speed = rb.velocity.magnitude * 3.6f;
         bool driving = canControl && engineRunning;
         float gas = driving ? gasInput : 0f;
         float brake = driving ? Mathf.Max(brakeInput, handbrakeInput) : 0f;
@@ -45,13 +52,11 @@ public class RCC_CarControllerV3 : MonoBehaviour
             speed = Mathf.Max(0f, speed - (brake * BRAKING + IDLE_DECELERATION) * dt);
         }
 
-        if (speed > 0f)
+        if (speed > 0f && driving)
         {
-            if (driving)
-            {
-                transform.Rotate(0f, steerInput * STEER_DEGREES_PER_SEC * dt, 0f);
-            }
-            transform.position += transform.forward * (speed / 3.6f * dt);
+            transform.Rotate(0f, steerInput * STEER_DEGREES_PER_SEC * dt, 0f);
         }
+        rb.velocity = transform.forward * (speed / 3.6f);
+        transform.position += rb.velocity * dt;
     }
 }

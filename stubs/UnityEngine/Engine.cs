@@ -108,6 +108,10 @@ namespace UnityEngine
         public static void Contact(GameObject a, GameObject b)
         {
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+            if (!a.activeInHierarchy || !b.activeInHierarchy || (ca != null && !ca.enabled) || (cb != null && !cb.enabled))
+            {
+                return;
+            }
             if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
             {
                 a.SendMessage("OnTriggerEnter", cb);
