@@ -88,7 +88,7 @@ public static class Scenes
         vehicle.AddComponent<Rigidbody>();
         vehicle.AddComponent<BoxCollider>();
         vehicle.AddComponent<RCC_CarControllerV3>();
-        vehicle.AddComponent<RCCVehicleController>();
+        vehicle.AddComponent(id == VehicleID.Chopper ? typeof(ChopperVehicleController) : typeof(RCCVehicleController));
         vehicle.AddComponent<VehicleCollisionBehaviour>();
         VehicleCustomizationController customization = vehicle.AddComponent<VehicleCustomizationController>();
         GameObject chassis = Child(vehicle.transform, "chassis");

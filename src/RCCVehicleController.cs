@@ -66,5 +66,13 @@ public class RCCVehicleController : MonoBehaviour, IVehicleController
         carController.steerInput = inputData.steer;
         carController.handbrakeInput = inputData.handbrake;
         carController.boostInput = inputData.boost;
+        SetPitch(inputData.pitch);
+    }
+
+    /// <summary>
+    /// A car has no pitch; a vehicle that flies turns it into its nose angle.
+    /// </summary>
+    protected virtual void SetPitch(float pitch)
+    {
     }
 }

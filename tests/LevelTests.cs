@@ -164,6 +164,21 @@ public class LevelTests
         Assert.False(TestGame.Shows(HUD + "inputPanels/chopperInputPanel/infoPanel"));
         Assert.True(TestGame.Shows(HUD + "inputPanels/chopperInputPanel/gasButton"));
         Assert.IsType<LevelStates.FreeModeState>(TestGame.Current<LevelController>());
+
+        Transform chopper = Host.Find("Game/Level/Vehicles/Chopper").transform;
+        TestGame.Run("key Vertical", "wait 1");
+        float height = chopper.position.y;
+        TestGame.Run("key Keypad8", "wait 1");
+        Assert.True(chopper.forward.y > 0.3f);
+        Assert.True(chopper.position.y > height + 1f);
+        height = chopper.position.y;
+        TestGame.Run("unkey Keypad8", "key Keypad2", "wait 1");
+        Assert.True(chopper.position.y < height - 1f);
+        TestGame.Run("unkey Keypad2", "wait 0.1");
+        height = chopper.position.y;
+        TestGame.Run("wait 1");
+        Assert.Equal(0f, chopper.forward.y, 3);
+        Assert.Equal(height, chopper.position.y, 3);
     }
 
     [Fact]
@@ -181,6 +196,7 @@ public class LevelTests
         Assert.Equal(0f, Speed);
         TestGame.Run("unkey -Vertical", "key Keypad8", "wait 0.1");
         Assert.Equal(1f, TestGame.Find<InputSystem>().keyboardInputData.pitch);
+        Assert.Equal(0f, Host.Find(CAR).transform.forward.y);
         TestGame.Run("unkey Keypad8", "key Keypad2", "wait 0.1");
         Assert.Equal(-1f, TestGame.Find<InputSystem>().keyboardInputData.pitch);
     }
