@@ -4,9 +4,10 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        if (Environment.GetEnvironmentVariable("TEST_LEVEL") != null)
+        string testLevel = Environment.GetEnvironmentVariable("TEST_LEVEL");
+        if (testLevel != null)
         {
-            Host.SetTestLevel(Environment.GetEnvironmentVariable("TEST_LEVEL"));
+            Host.SetTestLevel(testLevel);
         }
         Console.Write(Host.Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("SAVE_DIR") ?? "save"));
 
