@@ -57,6 +57,9 @@ public class AIVehiclesController : BaseMonoBehaviour
 
     public void DisableVehicles()
     {
+        // Stops a staggered show or release still running, so it cannot bring back or release cars
+        // afterwards.
+        StopAllCoroutines();
         ActiveVehicles.ForEach(vehicle => {
             DisableVehicle(vehicle);
         });
@@ -122,11 +125,12 @@ public class AIVehiclesController : BaseMonoBehaviour
 
     public IEnumerator EnableVehiclesRoutine ()
     {
-        for (int i = 0; i < ActiveVehicles.Count; i++) {
-            RCC_CarControllerV3 controller = ActiveVehicles[i].GetComponent<RCC_CarControllerV3>();
+        List<GameObject> activeVehicles = ActiveVehicles;
+        for (int i = 0; i < activeVehicles.Count; i++) {
+            RCC_CarControllerV3 controller = activeVehicles[i].GetComponent<RCC_CarControllerV3>();
             controller.canControl = true;
             controller.EnableEngine();
-            Rigidbody rb = ActiveVehicles[i].GetComponent<Rigidbody>();
+            Rigidbody rb = activeVehicles[i].GetComponent<Rigidbody>();
             rb.isKinematic = false;
             // Cars are released one at a time, 0.1 s apart.
             yield return new WaitForSeconds(0.1f);

@@ -59,6 +59,7 @@ public class AdSystem : SingletonMonoBehaviour<AdSystem>
             interstitialAd.Show();
         else
         {
+            interstitialAdReloadAttempCount = 0;
             LoadInterstitialAd();
             // Set after the load starts; if a pending show was already queued, only this latest
             // one runs on the next load.
@@ -75,6 +76,7 @@ public class AdSystem : SingletonMonoBehaviour<AdSystem>
             rewardBasedVideoAd.Show();
         else
         {
+            rewardBasedVideoReloadAttempCount = 0;
             LoadRewardedBasedAd();
             // Runs on the next successful load, which may come from a retry after a failure.
             onRewardBasedVideoAdLoaded = () => rewardBasedVideoAd.Show();
@@ -86,8 +88,8 @@ public class AdSystem : SingletonMonoBehaviour<AdSystem>
     void LoadInterstitialAd()
     {
         interstitialAdReloadAttempCount++;
-        // The counter rises before the check, so at most four loads run between successful loads;
-        // after that the ad stays unloaded until a load succeeds and resets the count.
+        // The counter rises before the check, so at most four loads run between successful loads or
+        // show requests; a show request starts the count again.
         if (interstitialAdReloadAttempCount >= MaxAdReloadAttempts) return;
 
         AdRequest request;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// The constant strings are storage keys for the matching fields.
@@ -22,14 +23,14 @@ public class AnalyticsData
 
     public AnalyticsData()
     {
-        // Dates are stored as strings in the current culture's format, and the getters parse them
-        // back the same way.
-        createdAt = DateTime.Now.ToString();
-        lastRateUsReminderDate = DateTime.Now.ToString();
+        // Dates are stored as strings in the invariant culture's format, and the getters parse them
+        // back the same way, whatever the device's locale.
+        createdAt = DateTime.Now.ToString(CultureInfo.InvariantCulture);
+        lastRateUsReminderDate = DateTime.Now.ToString(CultureInfo.InvariantCulture);
     }
 
     /* Computed Props */
-    public DateTime CreatedAt { get { return (DateTime.Parse(createdAt)); } }
+    public DateTime CreatedAt { get { return (DateTime.Parse(createdAt, CultureInfo.InvariantCulture)); } }
 
 
 
@@ -37,5 +38,5 @@ public class AnalyticsData
     /// True on every third session count (0, 3, 6, ...) until the player has rated.
     /// </summary>
     public bool IsRateUsPlay { get { return !hasRatedUs && totalSessions % 3 == 0; } }
-    public DateTime LastRateUsReminderDate { get { return (DateTime.Parse(lastRateUsReminderDate)); } }
+    public DateTime LastRateUsReminderDate { get { return (DateTime.Parse(lastRateUsReminderDate, CultureInfo.InvariantCulture)); } }
 }

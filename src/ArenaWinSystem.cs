@@ -12,8 +12,12 @@ public class ArenaWinSystem
     {
         Promise<Currency> promise = new Promise<Currency>();
 
-        // Errors are only logged, so on failure the promise never settles.
-        CurrencyService.AddCurrency(CurrencyCode.CO, arenaWinPrize.bundledCoins).Then(promise.Resolve).Catch(UnityEngine.Debug.LogException);
+        // Errors are logged and reject the returned promise.
+        CurrencyService.AddCurrency(CurrencyCode.CO, arenaWinPrize.bundledCoins).Then(promise.Resolve).Catch(ex =>
+        {
+            UnityEngine.Debug.LogException(ex);
+            promise.Reject(ex);
+        });
 
         return promise;
     }

@@ -6,10 +6,10 @@ public class BoostRegenerationSystem
 
     public static bool CanApply(Stat boost)
     {
-        // Regeneration also runs while keyboard boost is held.
+        // Regeneration runs only while neither touch nor keyboard boost is held.
         if (boost.value < boost.maxValue)
-            if (SingletonMonoBehaviour<InputSystem>.Instance.boost == 0 ||
-                SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData.boost != 0)
+            if (SingletonMonoBehaviour<InputSystem>.Instance.boost == 0 &&
+                SingletonMonoBehaviour<InputSystem>.Instance.keyboardInputData.boost == 0)
                 return true;
 
         // Shared static timer; any frame that cannot regenerate restarts the delay.

@@ -21,7 +21,7 @@ public class Catalog
         {
             return (vehicles.Count == 0 &&
                 prizes.Count == 0 &&
-                iapItems.Count == 0 && accessories.Count == 0);
+                iapItems.Count == 0 && accessories.Count == 0 && skins.Count == 0);
         }
     }
     public CatalogPrize GetPrizeByID(string id)
@@ -62,7 +62,7 @@ public class Catalog
     }
     public bool IsWeapon(string accessoryID)
     {
-        return accessories.FirstOrDefault(accessory => accessory.id == accessoryID).isWeapon;
+        return accessories.FirstOrDefault(accessory => accessory.id == accessoryID)?.isWeapon == true;
     }
     /// <summary>
     /// Compares the VehicleID enum name with the given string, so callers pass the vehicle id in

@@ -17,11 +17,16 @@ public static class CatalogService {
 		};
 
 		PlayFabClientAPI.GetCatalogItems(request, result => {
-			var catalog = CatalogFromPlayFabCatalog(result.Catalog);
-			if (catalog != null && !catalog.IsEmpty) {
-				promise.Resolve(catalog);
-			} else {
-				promise.Reject(new Exception(CATALOG_ERROR_MESSAGE));
+			try {
+				var catalog = CatalogFromPlayFabCatalog(result.Catalog);
+				if (catalog != null && !catalog.IsEmpty) {
+					promise.Resolve(catalog);
+				} else {
+					promise.Reject(new Exception(CATALOG_ERROR_MESSAGE));
+				}
+			}
+			catch (Exception e) {
+				promise.Reject(e);
 			}
 		},
 		error => promise.Reject(new Exception(error.ErrorMessage))
@@ -37,11 +42,16 @@ public static class CatalogService {
 		};
 
 		PlayFabClientAPI.GetCatalogItems(request, result => {
-			var catalogItem = result.Catalog.FirstOrDefault(item => item.ItemId == id);
-			if (catalogItem != null) {
-				promise.Resolve(CatalogItemFromPlayFabCatalogItem(catalogItem));
-			} else {
-				promise.Reject(new Exception(CATALOG_ITEM_ERROR_MESSAGE));
+			try {
+				var catalogItem = result.Catalog.FirstOrDefault(item => item.ItemId == id);
+				if (catalogItem != null) {
+					promise.Resolve(CatalogItemFromPlayFabCatalogItem(catalogItem));
+				} else {
+					promise.Reject(new Exception(CATALOG_ITEM_ERROR_MESSAGE));
+				}
+			}
+			catch (Exception e) {
+				promise.Reject(e);
 			}
 		},
 		error => promise.Reject(new Exception(error.ErrorMessage))

@@ -161,8 +161,11 @@ public class CrossPromoPanelController : BaseMonoBehaviour
 
 				titleTextures[crossPromoPanelData.titlesData.IndexOf (titleData)] = www.texture;
 
-				// Cached by id so later Init calls skip the download.
-				SingletonScriptableObject<ResourcesSystem>.Instance.SetPromoTitleTexture (titleData.id, www.texture);
+				// Cached by id so later Init calls skip the download; a failed download is not cached.
+				if (www.error == null) {
+						SingletonScriptableObject<ResourcesSystem>.Instance.SetPromoTitleTexture (titleData.id, www.texture);
+				}
+				www.Dispose ();
 		}
 
 		private bool ShouldShow (AnalyticsData analyticsData, int sessionTotalPlays)

@@ -11,8 +11,12 @@ public class FreeModeEndSystem
     {
         Promise<Currency> promise = new Promise<Currency>();
 
-        // Errors are only logged, so on failure the promise never settles.
-        CurrencyService.AddCurrency(CurrencyCode.CO, play.coins.value).Then(promise.Resolve).Catch(UnityEngine.Debug.LogException);
+        // Errors are logged and reject the returned promise.
+        CurrencyService.AddCurrency(CurrencyCode.CO, play.coins.value).Then(promise.Resolve).Catch(ex =>
+        {
+            UnityEngine.Debug.LogException(ex);
+            promise.Reject(ex);
+        });
 
         return promise;
     }

@@ -30,11 +30,12 @@ public class LoadingPanelController : BaseMonoBehaviour
 
     public override void Show()
     {
-        // Skips the base show if already animating, but a second routine still starts.
+        // Does nothing if already animating, so only one routine runs.
         if (!IsPlaying)
+        {
             base.Show();
-
-        StartCoroutine(AnimationRoutine());
+            StartCoroutine(AnimationRoutine());
+        }
     }
 
     public override void Hide()

@@ -28,7 +28,7 @@ public static class LoginService {
 		var promise = new Promise();
 		var request = new LoginWithCustomIDRequest {
 			CreateAccount = true,
-			CustomId = UnityEngine.SystemInfo.deviceUniqueIdentifier
+			CustomId = string.IsNullOrEmpty(customID) ? UnityEngine.SystemInfo.deviceUniqueIdentifier : customID
 		};
 
 		try {

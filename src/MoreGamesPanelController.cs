@@ -97,7 +97,11 @@ public class MoreGamesPanelController : BaseMonoBehaviour
 				yield return www;
 
 				imageTextures[index] = www.texture;
-				SingletonScriptableObject<ResourcesSystem>.Instance.SetPromoTitleTexture (titleData.id, www.texture);
+				// A failed download is shown as it came but not cached, so a later Init tries again.
+				if (www.error == null) {
+						SingletonScriptableObject<ResourcesSystem>.Instance.SetPromoTitleTexture (titleData.id, www.texture);
+				}
+				www.Dispose ();
 
 				// Only the download that brings the count up to the total sees equality, so the
 				// buttons are built once.

@@ -37,8 +37,9 @@ public class VehicleCannonballController : BaseMonoBehaviour {
     }
 
     public void Show(Vector3 directionForward) {
-    	// Hiding first stops a running auto-disable timer, so a reused ball restarts its lifetime.
-    	base.Hide();
+    	// Hiding first stops a running auto-disable timer and turns the collider off, so a reused
+    	// ball restarts its lifetime.
+    	Hide();
     	ToInitialPose();
         base.Show();
     	StartCoroutine(AutoDisableRoutine());

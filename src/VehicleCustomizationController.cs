@@ -41,7 +41,7 @@ public class VehicleCustomizationController : BaseMonoBehaviour {
 			// Accessories are matched by GameObject name equal to the id; the first match wins.
 			GameObject accessoryObject = accessories.FirstOrDefault(accessory => accessory.name == vehicleCustomizationData.frontAccessory.id);
 
-			if (vehicleCustomizationData.frontAccessory.isWeapon) {
+			if (vehicleCustomizationData.frontAccessory.isWeapon && accessoryObject != null) {
 				weaponController = accessoryObject.GetComponent<IVehicleWeaponController>();
 			}
 

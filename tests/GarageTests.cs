@@ -113,6 +113,11 @@ public class GarageTests
         VehicleCustomizationData saved = SavedCustomization(VehicleID.Travis);
         Assert.Equal("TravisFlag", saved.sideAccessory.id);
         Assert.Equal(SkinID.Red, saved.skinID);
+        var travis = Host.Find("Game/Level/Vehicles/Travis").GetComponent<VehicleCustomizationController>();
+        saved.frontAccessory = new CatalogAccessory(ItemType.Accessory, "TravisRocket", "", "", VehicleID.Travis, AccessoryPosition.Front, AccessoryTheme.Military, AccessoryType.CannonBall, true);
+        travis.Show(saved);
+        Assert.False(travis.HasWeapon);
+        Assert.True(TestGame.Shows("Game/Level/Vehicles/Travis/TravisFlag"));
 
         TestGame.Run("click Game/View/StageSelectionScreen/returnButton", "click Game/View/" + SELECTION + "vehicleCustomizationButton");
         TestGame.Run("click Game/View/" + CANNON + "/selectButton", "click Game/View/" + SPOILER + "/selectButton");

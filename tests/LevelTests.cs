@@ -248,8 +248,10 @@ public class LevelTests
         TestGame.Reset();
         GoogleMobileAds.Api.MobileAds.FailLoads = true;
         string log = TestGame.Launch() + TestGame.Run("wait 10");
-        Assert.Equal(8, Regex.Matches(log, "No fill").Count);
+        Assert.Equal(9, Regex.Matches(log, "No fill").Count);
         Assert.DoesNotContain(" shown", log);
+        GoogleMobileAds.Api.MobileAds.FailLoads = false;
+        Assert.Contains("RewardBasedVideoAd shown", TestGame.Click("TitleScreen/rewardedVideoButton") + TestGame.Run("wait 1"));
 
         log = TestGame.Title();
         Assert.Contains("InterstitialAd shown", log);

@@ -43,8 +43,10 @@ public class ModelRulesTests
     public void CatalogAndInventoryLookupsTakeTheFirstMatchByIdOrEnumName()
     {
         var catalog = new Catalog();
-        catalog.skins.Add(new CatalogSkin(ItemType.Skin, "TravisSkin", "", "", VehicleID.Travis, SkinID.Blue));
         Assert.True(catalog.IsEmpty);
+        catalog.skins.Add(new CatalogSkin(ItemType.Skin, "TravisSkin", "", "", VehicleID.Travis, SkinID.Blue));
+        Assert.False(catalog.IsEmpty);
+        Assert.False(catalog.IsWeapon("Missing"));
         catalog.accessories.Add(Accessory("Shared", VehicleID.Travis, AccessoryPosition.Front, 1));
         catalog.accessories.Add(Accessory("Shared", VehicleID.Monster, AccessoryPosition.Side, 2));
         Assert.False(catalog.IsEmpty);

@@ -41,6 +41,19 @@ public class ServiceTests
 
         var unclassed = new List<PlayFab.ClientModels.CatalogItem> { new PlayFab.ClientModels.CatalogItem { ItemId = "Loose" } };
         Assert.True(CatalogService.CatalogFromPlayFabCatalog(unclassed).IsEmpty);
+
+        List<PlayFab.ClientModels.CatalogItem> served = TestGame.ServedCatalog();
+        var hovercraft = new PlayFab.ClientModels.CatalogItem { ItemId = "Monster", ItemClass = "Hovercraft" };
+        served.Insert(0, hovercraft);
+        try
+        {
+            Assert.IsType<ArgumentException>(TestGame.Rejection(CatalogService.GetCatalog()));
+            Assert.IsType<ArgumentException>(TestGame.Rejection(CatalogService.GetCatalogItem("Monster")));
+        }
+        finally
+        {
+            served.Remove(hovercraft);
+        }
     }
 
     [Fact]
@@ -167,6 +180,8 @@ public class ServiceTests
         LoginService.LoginWithCustomID("someone");
         TestGame.Value(CurrencyService.AddCurrency(CurrencyCode.CO, 1));
         LoginService.LoginWithCustomID("someone else");
+        Assert.Equal(500, TestGame.BackendCoins());
+        LoginService.LoginWithCustomID("someone");
         Assert.Equal(501, TestGame.BackendCoins());
 
         TestGame.Value(LoginService.Init());

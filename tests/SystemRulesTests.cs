@@ -54,7 +54,7 @@ public class SystemRulesTests
         Input.SetKey(KeyCode.F, true);
         Engine.Step(0.5f);
         Assert.True(BoostConsumptionSystem.CanApply(play.boost));
-        Assert.True(BoostRegenerationSystem.CanApply(play.boost));
+        Assert.False(BoostRegenerationSystem.CanApply(play.boost));
         BoostConsumptionSystem.Apply(play);
         Assert.Equal(-7.5f, play.boost.value);
         Assert.False(BoostConsumptionSystem.CanApply(play.boost));
@@ -148,6 +148,10 @@ public class SystemRulesTests
         Assert.True(FreeModeEndSystem.CanApply(play));
         Assert.Equal(790, TestGame.Value(FreeModeEndSystem.Apply(play)).value);
         Assert.Equal(790, TestGame.BackendCoins());
+
+        PlayFabClientAPI.ForgetAllCredentials();
+        Assert.NotNull(TestGame.Rejection(ArenaWinSystem.Apply(prize)));
+        Assert.NotNull(TestGame.Rejection(FreeModeEndSystem.Apply(play)));
     }
 
     [Fact]

@@ -169,6 +169,14 @@ public static class TestGame
         return error;
     }
 
+    /// <summary>The backend's own catalog list for the game's version; a change to it is served until undone.</summary>
+    public static System.Collections.Generic.List<PlayFab.ClientModels.CatalogItem> ServedCatalog()
+    {
+        System.Collections.Generic.List<PlayFab.ClientModels.CatalogItem> catalog = null;
+        PlayFabClientAPI.GetCatalogItems(new GetCatalogItemsRequest { CatalogVersion = Config.Instance.catalogVersion }, result => catalog = result.Catalog, null);
+        return catalog;
+    }
+
     /// <summary>Sets a (private, serialized) field as a scene file would.</summary>
     public static void Set(object target, string field, object value)
     {
