@@ -28,6 +28,7 @@ public class ArenaTests
         Assert.DoesNotContain(Rivals, Released);
         TestGame.Run("wait 3");
         Assert.All(Rivals, rival => Assert.True(Released(rival)));
+        Assert.DoesNotContain("Exception", TestGame.Run("key A", "wait 0.1", "unkey A"));
         Assert.Equal("5 / 5", TestGame.Text("LevelScreen/rivalsPanel/rivalsValueText"));
         float[] distances = Rivals.Select(Distance).ToArray();
         TestGame.Run("wait 1");

@@ -50,4 +50,35 @@ public class ErrorPathTests
         Assert.Single(TestGame.Backend().UserInventory, item => item.ItemId == "Travis");
         Assert.Equal(1, TestGame.Value(PlayerDataService.GetPlayerData()).analyticsData.totalSessions);
     }
+
+    [Fact]
+    public void AFailedLoginOrTravisGrantEndsOnTheNoConnectionScreen()
+    {
+        TestGame.Reset();
+        string players = Path.Combine(Application.persistentDataPath, "PlayFabPlayers.json");
+        File.WriteAllText(players, "{broken");
+        Host.Start(TestGame.Folder);
+        TestGame.Run("wait 1.1", "click LoadScreen/privacyPanel/acceptButton");
+        TestGame.WaitFor("NoConnectionScreen", 5);
+        Assert.True(TestGame.Shows("NoConnectionScreen"));
+
+        File.Delete(players);
+        TestGame.Login();
+        System.Collections.Generic.Dictionary<string, uint> prices = TestGame.ServedCatalog().First(item => item.ItemId == "Travis").VirtualCurrencyPrices;
+        prices["CO"] = 1;
+        try
+        {
+            TestGame.Click("NoConnectionScreen/tryAgainButton");
+            TestGame.WaitFor("TitleScreen", 12);
+            Assert.True(TestGame.Shows("NoConnectionScreen"));
+            Assert.False(TestGame.Shows("TitleScreen"));
+        }
+        finally
+        {
+            prices["CO"] = 0;
+        }
+        TestGame.Click("NoConnectionScreen/tryAgainButton");
+        TestGame.WaitFor("TitleScreen", 5);
+        Assert.Single(TestGame.Backend().UserInventory, item => item.ItemId == "Travis");
+    }
 }

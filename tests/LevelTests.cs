@@ -88,13 +88,20 @@ public class LevelTests
 
         TestGame.Run("down " + JOYSTICK + "gasButton");
         TestGame.WaitFor("NoBatteryScreen", 60);
-        int overspeed = OverspeedCoinsSystem.Value;
-        Assert.True(overspeed > 0);
+        Assert.Equal(0, OverspeedCoinsSystem.Value);
+        int banked = Play.coins.value;
+        Assert.True(banked > coins);
         Assert.Equal("5", TestGame.Text("NoBatteryScreen/countdownText"));
+        GoogleMobileAds.Api.MobileAds.FailLoads = true;
+        typeof(GoogleMobileAds.Api.Ad).GetField("loaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(GoogleMobileAds.Api.RewardBasedVideoAd.Instance, false);
+        TestGame.Click("NoBatteryScreen/continueButton");
+        TestGame.Run("wait 7");
+        Assert.True(TestGame.Shows("NoBatteryScreen"));
+        GoogleMobileAds.Api.MobileAds.FailLoads = false;
         TestGame.Click("NoBatteryScreen/continueButton");
         TestGame.Run("wait 4");
         Assert.True(TestGame.Shows(JOYSTICK + "gasButton"));
-        Assert.Equal(coins + overspeed, Play.coins.value);
+        Assert.Equal(banked, Play.coins.value);
         Assert.InRange(Play.energy.value, 95f, 100f);
 
         Play.energy.value = 0.01f;
@@ -192,6 +199,8 @@ public class LevelTests
         TestGame.Run("key A", "wait 0.1", "unkey A");
         Assert.True(TestGame.Shows(BALL));
         Assert.InRange(Play.weaponLoad.value, 0f, 5f);
+        TestGame.Run("wait 0.5", "key A", "wait 0.1", "unkey A");
+        Assert.InRange(Play.weaponLoad.value, 5f, 10f);
         TestGame.Run("unkey Vertical", "key -Vertical", "wait 3");
         Assert.Equal(0f, Speed);
         TestGame.Run("unkey -Vertical", "key Keypad8", "wait 0.1");

@@ -45,8 +45,8 @@ namespace CameraStates
         {
             base.Enter();
             
-            // This must run before SetCameraTargetData, which overwrites distance and height on
-            // the chosen preset object.
+            // This must run before SetCameraTargetData, which replaces the chosen preset with a
+            // copy that carries the vehicle's distance and height.
             SetCameraFollowData();
             
             targetRB = target.GetComponent<Rigidbody>();
@@ -161,12 +161,11 @@ namespace CameraStates
 
         private void SetCameraTargetData(CameraTargetData cameraTargetData)
         {
-            // Per-vehicle distance and height apply only in Racing mode. Because they write into
-            // the preset object itself, the preset stays changed for later entries too.
+            // Per-vehicle distance and height apply only in Racing mode. They go into a copy, so the
+            // preset stays as it is for later entries.
             if (cameraTargetData != null && Config.settingsData.cameraMode == CameraMode.Racing)
             {
-                currentCameraFollowData.distance = cameraTargetData.distance;
-                currentCameraFollowData.height = cameraTargetData.height;
+                currentCameraFollowData = new CameraFollowData(currentCameraFollowData.heightDamping, currentCameraFollowData.rotationDamping, cameraTargetData.height, cameraTargetData.distance);
             }
         }
 

@@ -101,7 +101,7 @@ namespace CameraStates
         {
             // The X Euler angle is read as 0..360, so these limits assume the pitch stays positive
             // (looking down).
-            if (transform.rotation.eulerAngles.x - rotationXSpeed > maxXRotation && rotationXSpeed > 0)
+            if (transform.rotation.eulerAngles.x + rotationXSpeed > maxXRotation && rotationXSpeed > 0)
             {
                 rotationXSpeed = 0;
             }

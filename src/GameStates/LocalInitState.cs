@@ -67,6 +67,7 @@ namespace GameStates
       {
         OnError();
       }
+      www.Dispose();
     }
 
     private void InitSystems()
@@ -76,8 +77,8 @@ namespace GameStates
     }
 
     /// <summary>
-    /// A guest login keyed to the device ID. Only success moves on to DataInitState, and a failure
-    /// is logged with no change of state.
+    /// A guest login keyed to the device ID. Success moves on to DataInitState, and a failure is
+    /// logged and leads to NoConnectionState.
     /// </summary>
     private void GuestLogin()
     {
@@ -86,7 +87,11 @@ namespace GameStates
       {
         gameController.ToDataInitState();
       })
-      .Catch(Debug.LogException);
+      .Catch(ex =>
+      {
+        Debug.LogException(ex);
+        gameController.ToNoConnectionState();
+      });
 
       FirebaseSystem.LogEvent("guest_login");
     }

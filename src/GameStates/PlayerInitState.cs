@@ -6,10 +6,9 @@ namespace GameStates
   public class PlayerInitState : BaseState
   {
     /// <summary>
-    /// The two steps are the initial inventory and the customization data. The analytics step also
-    /// increments state, so the loop can run out early, before the inventory has resolved.
+    /// The three steps are the initial inventory, the analytics and the customization data.
     /// </summary>
-    private const int READY = 2;
+    private const int READY = 3;
 
     private const int INIT_SECS = 10;
 
@@ -35,6 +34,7 @@ namespace GameStates
       base.Exit();
       initScreenController.Hide();
       loadingPanelController.Hide();
+      StopAllCoroutines();
     }
 
     public IEnumerator ToNextScreenRoutine()

@@ -48,9 +48,9 @@ namespace LevelStates
 
             StopAllCoroutines();
 
-            // Pauses every tween, including camera moves the intro started, so the flyover does
-            // not keep moving during the follow camera.
-            DOTween.PauseAll();
+            // Kills the camera's tweens that the intro started, so the flyover does not keep moving
+            // during the follow camera.
+            DOTween.Kill(CameraController.Instance.transform);
 
             ToNextState();
         }

@@ -74,11 +74,16 @@ namespace LevelStates
         }
 
         /// <summary>
-        /// The weapon fires and its load is consumed without checking if it is loaded. Both the
-        /// panel and the input system call this method.
+        /// The weapon fires and its load is consumed only when the vehicle has a weapon and it is
+        /// loaded. Both the panel and the input system call this method.
         /// </summary>
         public void OnWeaponPlayButtonClickEvent()
         {
+            if (vehiclesController.currentVehicleCustomizationController.weaponController == null || !level.play.weaponLoad.IsFull)
+            {
+                return;
+            }
+
             vehiclesController.currentVehicleCustomizationController.weaponController.Play();
             level.play.weaponLoad.Consume();
 

@@ -31,6 +31,10 @@ namespace LevelStates
             vehicleController.DisableEngine();
             levelScreenController.inputPanelsController.Hide();
             StopAllCoroutines();
+            // A streak cut short by the exit is banked here, as OverspeedRoutine would at its end.
+            level.play.coins.IncreaseValue(OverspeedCoinsSystem.Value);
+            level.play.overSpeedCoins = 0;
+            OverspeedCoinsSystem.Reset();
             isOverspeeding = false;
         }
 
@@ -38,12 +42,13 @@ namespace LevelStates
         {
             ApplyInputSystem();
             
-            ApplyEnergyConsumptionSystem();
-            // One OverspeedRoutine at a time drives the shared OverspeedCoinsSystem.
+            // One OverspeedRoutine at a time drives the shared OverspeedCoinsSystem. It starts
+            // before the energy check, which may leave this state.
             if (!isOverspeeding && OverspeedCoinsSystem.CanApply(vehicleController.Speed))
             {
                 StartCoroutine(OverspeedRoutine());
             }
+            ApplyEnergyConsumptionSystem();
             ApplyBoostSystems();
             ApplyWeaponLoadingSystem();
         }
@@ -63,9 +68,9 @@ namespace LevelStates
         
         public void OnWeaponPlayButtonClickEvent()
         {
-            // A vehicle with no weapon ignores both the panel button and the input-system weapon
-            // button.
-            if (vehiclesController.currentVehicleCustomizationController.weaponController == null)
+            // A vehicle with no weapon, or with its weapon not yet loaded, ignores both the panel
+            // button and the input-system weapon button.
+            if (vehiclesController.currentVehicleCustomizationController.weaponController == null || !level.play.weaponLoad.IsFull)
             {
                 return;
             }
@@ -137,8 +142,8 @@ namespace LevelStates
                 yield return null;
             }
             
-            // If the state exits mid-streak, StopAllCoroutines skips these lines, so the pending
-            // overspeed coins are never banked.
+            // If the state exits mid-streak, StopAllCoroutines skips these lines and Exit banks
+            // the pending overspeed coins instead.
             level.play.coins.IncreaseValue(OverspeedCoinsSystem.Value);
             level.play.overSpeedCoins = 0;
             OverspeedCoinsSystem.Reset();

@@ -36,9 +36,10 @@ namespace LevelStates
         public void OnContinueButtonClickEvent()
         {
 	        FirebaseSystem.LogEvent("no_battery_continue_event");
-	        // The countdown keeps running while the rewarded ad plays. It only stops when
-	        // OnRewardedVideoCompleted leaves this state.
-	        SingletonMonoBehaviour<AdSystem>.Instance.ShowRewardedVideo(OnRewardedVideoCompleted);
+	        // The countdown stops while the rewarded ad plays and starts again when the ad is
+	        // closed; OnRewardedVideoCompleted then leaves this state.
+	        StopAllCoroutines();
+	        SingletonMonoBehaviour<AdSystem>.Instance.ShowRewardedVideo(OnRewardedVideoCompleted, () => StartCoroutine(CountdownRoutine()));
         }
 
         public void OnReturnButtonClickEvent()

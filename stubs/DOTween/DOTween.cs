@@ -3,9 +3,10 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static void PauseAll()
+        // Removes the tweens of a target without completing them; returns how many.
+        public static int Kill(object targetOrId)
         {
-            Tweener.tweens.ForEach(tween => tween.paused = true);
+            return Tweener.tweens.RemoveAll(tween => (object)tween.target == targetOrId);
         }
     }
 }

@@ -14,14 +14,13 @@ namespace DG.Tweening
             Engine.Frame += Advance;
         }
 
-        readonly UnityEngine.Object target;
+        internal readonly UnityEngine.Object target;
         readonly float duration;
         readonly Action<float> apply;
         Ease ease = Ease.Linear;
         Action onComplete;
         float elapsed;
         bool complete;
-        internal bool paused;
 
         internal Tweener(UnityEngine.Object target, float duration, Action<float> apply)
         {
@@ -50,7 +49,7 @@ namespace DG.Tweening
             foreach (Tweener tween in tweens.ToArray())
             {
                 if (tween.target == null) tweens.Remove(tween);
-                else if (!tween.paused && !tween.complete)
+                else if (!tween.complete)
                 {
                     tween.elapsed += Time.deltaTime;
                     tween.Update();
