@@ -22,10 +22,9 @@ public class ButtonController : BaseMonoBehaviour, IPointerDownHandler, IPointer
 
 		private void Update ()
 		{
-				// Ramps toward 1 while held and back toward 0 when released. With a fixedDeltaTime
-				// of 0.02 and sensitivity 15, each frame adds 0.3, so the value reaches 1 in four
-				// frames.
-				inputValue = isPressed ? inputValue + Time.fixedDeltaTime * sensitivity : inputValue - Time.fixedDeltaTime * gravity;
+				// Ramps toward 1 while held and back toward 0 when released, at sensitivity and
+				// gravity units a second.
+				inputValue = isPressed ? inputValue + Time.deltaTime * sensitivity : inputValue - Time.deltaTime * gravity;
 				inputValue = inputValue.Clamp (MIN_VALUE, MAX_VALUE);
 		}
 

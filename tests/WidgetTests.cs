@@ -136,25 +136,25 @@ public class WidgetTests
         var values = new List<float>();
         for (int i = 0; i < 8; i++)
         {
-            Frames(1);
+            Engine.Step(0.04f);
             values.Add((float)System.Math.Round(button.inputValue, 2));
             if (i == 3)
             {
                 button.OnPointerUp(new PointerEventData());
             }
         }
-        Assert.Equal(new[] { 0.3f, 0.6f, 0.9f, 1f, 0.7f, 0.4f, 0.1f, 0f }, values);
+        Assert.Equal(new[] { 0.6f, 1f, 1f, 1f, 0.4f, 0f, 0f, 0f }, values);
 
         button.buttonMode = ButtonController.ButtonMode.Key;
         button.OnPointerDown(new PointerEventData());
-        Frames(1);
-        Assert.Equal(0.3f, button.inputValue, 3);
-        Frames(1);
+        Engine.Step(0.04f);
+        Assert.Equal(0.6f, button.inputValue, 3);
+        Engine.Step(0.04f);
         Assert.Equal(0f, button.inputValue);
 
         button.buttonMode = ButtonController.ButtonMode.Button;
         button.OnPointerDown(new PointerEventData());
-        Frames(1);
+        Engine.Step(0.04f);
         button.Hide();
         Assert.Equal((0f, false), (button.inputValue, button.isPressed));
     }
