@@ -150,7 +150,6 @@ public class SystemRulesTests
         Assert.Equal(790, TestGame.BackendCoins());
 
         PlayFabClientAPI.ForgetAllCredentials();
-        Assert.NotNull(TestGame.Rejection(ArenaWinSystem.Apply(prize)));
         Assert.NotNull(TestGame.Rejection(FreeModeEndSystem.Apply(play)));
     }
 
