@@ -96,8 +96,8 @@ public class CollectableItemController : BaseMonoBehaviour
 
     private void SetRotationDirection()
     {
-        int[] myArray = new int[] { -1, 1 };
-        rotationDirection = Quaternion.Euler(0, myArray[Random.Range(0, 2)], 0);
+        int[] directions = new int[] { -1, 1 };
+        rotationDirection = Quaternion.Euler(0, directions[Random.Range(0, 2)], 0);
     }
 
     #endregion

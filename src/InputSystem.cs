@@ -31,10 +31,10 @@ public class InputSystem : SingletonMonoBehaviour<InputSystem>
 
     float GetPitchInput()
     {
-        float value1 = Input.GetKey(KeyCode.Keypad8) ? 1 : 0;
-        float value2 = Input.GetKey(KeyCode.Keypad2) ? -1 : 0;
+        float pitchUp = Input.GetKey(KeyCode.Keypad8) ? 1 : 0;
+        float pitchDown = Input.GetKey(KeyCode.Keypad2) ? -1 : 0;
 
         // Both keys held cancel to 0; the result is -1, 0 or 1.
-        return value1 + value2;
+        return pitchUp + pitchDown;
     }
 }

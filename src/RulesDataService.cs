@@ -20,8 +20,8 @@ public class RulesDataService : MonoBehaviour {
 		PlayFabClientAPI.GetTitleData(request,
 		result => {
 			try {
-				var publisherData = JsonUtility.FromJson<RulesData>(result.Data[RULES_DATA_KEY]);
-				promise.Resolve(publisherData);
+				var rulesData = JsonUtility.FromJson<RulesData>(result.Data[RULES_DATA_KEY]);
+				promise.Resolve(rulesData);
 			} catch (Exception e) {
 				promise.Reject(e);
 			}

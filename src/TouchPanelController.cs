@@ -3,19 +3,19 @@ using UnityEngine.EventSystems;
 
 public class TouchPanelController : MonoBehaviour, IDragHandler, IEndDragHandler
 {
-		public delegate void DragEventHandler (TouchData swipeData);
+		public delegate void DragEventHandler (TouchData touchData);
 
 		/// <summary>
 		/// The empty default handlers let the event be raised without subscribers and without a
 		/// null check.
 		/// </summary>
-		public static event DragEventHandler DragEvent = delegate (TouchData a) {
+		public static event DragEventHandler DragEvent = delegate (TouchData touchData) {
 				return;
 		};
 
 		public delegate void SwipeEventHandler (TouchData swipeData);
 
-		public static event SwipeEventHandler SwipeEvent = delegate (TouchData a) {
+		public static event SwipeEventHandler SwipeEvent = delegate (TouchData swipeData) {
 				return;
 		};
 

@@ -6,7 +6,7 @@ public class VehicleCollisionBehaviour : MonoBehaviour {
     /// <summary>
     /// Starts with an empty handler so raising the event with no subscribers never throws.
     /// </summary>
-    public static event VehicleTriggerEnterEventHandler VehicleTriggerEnterEvent = (a) => { };
+    public static event VehicleTriggerEnterEventHandler VehicleTriggerEnterEvent = (obj) => { };
 
     private void OnTriggerEnter(Collider collider) {
         if (collider.gameObject.layer == 8) {

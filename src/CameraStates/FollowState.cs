@@ -97,9 +97,8 @@ namespace CameraStates
         }
         private void ProtectFromWallClip()
         {
-            // This local shadows the closestDistance field. It starts at the full distance,
-            // meaning no obstruction.
-            var closestDistance = this.initialDistance;
+            // The target starts at the full distance, meaning no obstruction.
+            var targetDistance = this.initialDistance;
             ray.origin = transform.position + transform.forward * sphereCastRadius;
      
             ray.direction = -transform.forward;
@@ -145,7 +144,7 @@ namespace CameraStates
                     nearest = rayCastHits[i].distance;
                     // The hit is converted into the rig's local space, so -z is its distance
                     // behind the rig along the view axis.
-                    closestDistance = -transform.InverseTransformPoint(rayCastHits[i].point).z;
+                    targetDistance = -transform.InverseTransformPoint(rayCastHits[i].point).z;
                     hitSomething = true;
                 }
             }
@@ -153,9 +152,9 @@ namespace CameraStates
             protecting = hitSomething;
      
             // The camera moves in with clipMoveTime and back out with returnTime. The result is
-            // then clamped to at least the closestDistance field (0.5).
-            currentDistance = Mathf.SmoothDamp(currentDistance, closestDistance, ref moveVelocity, currentDistance > closestDistance ? clipMoveTime : returnTime);
-            currentDistance = Mathf.Clamp(currentDistance, this.closestDistance, initialDistance);
+            // then clamped to at least closestDistance (0.5).
+            currentDistance = Mathf.SmoothDamp(currentDistance, targetDistance, ref moveVelocity, currentDistance > targetDistance ? clipMoveTime : returnTime);
+            currentDistance = Mathf.Clamp(currentDistance, closestDistance, initialDistance);
             cam.transform.localPosition = -Vector3.forward * currentDistance;
         }
 

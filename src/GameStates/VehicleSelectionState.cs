@@ -161,7 +161,7 @@ namespace GameStates
 
             CurrencyService.GetCurrency(CurrencyCode.CO)
                            .Then(coins => game.player.coins = coins)
-                           .Then(inventory => ShowVehicleSelectionScreenController());
+                           .Then(coins => ShowVehicleSelectionScreenController());
         }
 
         protected override void AddListeners()

@@ -48,10 +48,10 @@ namespace LevelStates
             ApplyWeaponLoadingSystem();
         }
 
-        public void OnVehicleCollisionEvent(GameObject collectableItem)
+        public void OnVehicleCollisionEvent(GameObject collidedObject)
         {
             // Only dead-zone triggers end the round. Other trigger tags are ignored.
-            if (collectableItem.tag == TagType.DeadZone.ToString())
+            if (collidedObject.tag == TagType.DeadZone.ToString())
             {
                 levelController.ToGameOverState();
             }
