@@ -26,9 +26,9 @@ public class LevelController : StateMachine
     /// values must match this list order, or the wrong stage loads.
     /// </summary>
     public StageController CurrentStageController { get { return stageControllers[(int)level.stageType]; } }
-    public StageController GarageStageController { get { return stageControllers[0]; } }
-    public HouseController HouseController { get { return stageControllers[1] as HouseController; } }
-    public ArenaController ArenaController { get { return stageControllers[2] as ArenaController; } }
+    public StageController GarageStageController { get { return stageControllers[(int)StageType.Garage]; } }
+    public HouseController HouseController { get { return stageControllers[(int)StageType.House] as HouseController; } }
+    public ArenaController ArenaController { get { return stageControllers[(int)StageType.Arena] as ArenaController; } }
 
     public void Init()
     {

@@ -9,7 +9,7 @@ public class VehicleCollisionBehaviour : MonoBehaviour {
     public static event VehicleTriggerEnterEventHandler VehicleTriggerEnterEvent = (obj) => { };
 
     private void OnTriggerEnter(Collider collider) {
-        if (collider.gameObject.layer == 8) {
+        if (collider.gameObject.layer == (int)CollectableMask.Collectable) {
             VehicleTriggerEnterEvent(collider.gameObject);
         } 
     }

@@ -71,17 +71,17 @@ namespace LevelStates
 
             switch (index)
             {
-                case 0:
+                case (int)StageType.Garage:
                     levelController.GarageStageController.Show();
                     break;
 
-                case 1:
+                case (int)StageType.House:
                     SingletonMonoBehaviour<AudioSystem>.Instance.PlayAudioClip("House", AudioLayer.Music, true);
 
                     levelController.HouseController.Show(level.gameMode);
                     break;
 
-                case 2:
+                case (int)StageType.Arena:
                     SingletonMonoBehaviour<AudioSystem>.Instance.PlayAudioClip("Arena", AudioLayer.Music, true);
 
                     // The arena always loads the first arena level data, whatever level is

@@ -13,7 +13,7 @@ namespace LevelStates
         {
             base.Enter();
 
-            ShowStage(0);
+            ShowStage((int)StageType.Garage);
         }
     }
 }
