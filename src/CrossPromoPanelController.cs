@@ -83,7 +83,7 @@ public class CrossPromoPanelController : BaseMonoBehaviour
 		public void OnRightButtonClick ()
 		{
 				// Wraps from the last title to the first: with 3 titles, index 2 becomes 0.
-				currentCrossPromoTitleIndex = (currentCrossPromoTitleIndex < crossPromoPanelData.titlesData.Count - 1) ? currentCrossPromoTitleIndex + 1 : currentCrossPromoTitleIndex = 0;
+				currentCrossPromoTitleIndex = (currentCrossPromoTitleIndex < crossPromoPanelData.titlesData.Count - 1) ? currentCrossPromoTitleIndex + 1 : 0;
 
 				ShowCrossPromoTitlePanelController ();
 		}

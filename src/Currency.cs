@@ -26,7 +26,7 @@ public class Currency
     /// </summary>
     public void DecreaseValue(int amount = 1)
     {
-        this.value = this.value > 0 ? this.value -= amount : 0;
+        this.value = this.value > 0 ? this.value - amount : 0;
     }
     public void IncreaseValue(int amount)
     {

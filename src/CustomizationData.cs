@@ -16,7 +16,7 @@ public class CustomizationData
     {
         catalog.vehicles.Where(vehicle => vehicle.vehicleClass == VehicleClass.Car).ToList().ForEach(vehicle =>
         {
-            InitVehicleCustomizationData(catalog.GetSkinByVehicleID(vehicle.id.ToString()), vehicle.id);
+            InitVehicleCustomizationData(catalog.GetSkinByVehicleID(vehicle.id), vehicle.id);
         });
     }
     /// <summary>
@@ -28,7 +28,7 @@ public class CustomizationData
         var vehicleCustomizationData = vehiclesCustomizationData.FirstOrDefault(data => data.vehicleID == vehicleID);
         if (vehicleCustomizationData == null)
         {
-            vehicleCustomizationData = new VehicleCustomizationData(vehicleID.ToString());
+            vehicleCustomizationData = new VehicleCustomizationData(vehicleID);
             vehicleCustomizationData.SetSkin(skin.baseSkinID);
             vehiclesCustomizationData.Add(vehicleCustomizationData);
         }
@@ -44,7 +44,7 @@ public class CustomizationData
     /// </summary>
     public void SetVehicleCustomizationData(VehicleCustomizationData vehicleCustomizationData)
     {
-        var previousData = vehiclesCustomizationData.FirstOrDefault(data => data.vehicleID == vehicleCustomizationData.vehicleID.ToString());
+        var previousData = vehiclesCustomizationData.FirstOrDefault(data => data.vehicleID == vehicleCustomizationData.vehicleID);
         if (previousData != null)
         {
             vehiclesCustomizationData.Remove(previousData);

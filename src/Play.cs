@@ -45,8 +45,7 @@ public class Play
     }
     public void Init()
     {
-        Currency coins = new Currency(CurrencyCode.CO);
-        Init(coins);
+        Init(new Currency(CurrencyCode.CO));
     }
     /// <summary>
     /// Reads the rules from the Config instance, so the Config asset must exist before a play

@@ -67,18 +67,18 @@ public static class PlayerDataService {
 		UserDataRecord customizationData;
 
 		resultData.TryGetValue("HasAcceptedPrivacy", out hasAcceptedPrivacy);
-		if (hasAcceptedPrivacy != null) playerData.hasAcceptedPrivacy = Convert.ToBoolean(hasAcceptedPrivacy.Value.ToString());
+		if (hasAcceptedPrivacy != null) playerData.hasAcceptedPrivacy = Convert.ToBoolean(hasAcceptedPrivacy.Value);
 
 		resultData.TryGetValue("NoAds", out noAds);
-		if (noAds != null) playerData.noAds = Convert.ToBoolean(noAds.Value.ToString());
+		if (noAds != null) playerData.noAds = Convert.ToBoolean(noAds.Value);
 
-		resultData.TryGetValue("AnalyticsData".ToString(), out analyticsData);
+		resultData.TryGetValue("AnalyticsData", out analyticsData);
 		if (analyticsData != null) playerData.analyticsData = JsonUtility.FromJson<AnalyticsData>(analyticsData.Value);
 
-		resultData.TryGetValue("SettingsData".ToString(), out settingsData);
+		resultData.TryGetValue("SettingsData", out settingsData);
 		if (settingsData != null) playerData.settingsData = JsonUtility.FromJson<SettingsData>(settingsData.Value);
 
-		resultData.TryGetValue("CustomizationData".ToString(), out customizationData);
+		resultData.TryGetValue("CustomizationData", out customizationData);
 		if (customizationData != null) playerData.customizationData = JsonUtility.FromJson<CustomizationData>(customizationData.Value);
 
 		return playerData;

@@ -13,7 +13,7 @@ public class VehiclePurchasingSystem
         var promise = new Promise<Item>();
 
         // Resolves with the purchased item; any service error rejects.
-        InventoryService.PurchaseItem(vehicle.id.ToString(), vehicle.price.code, vehicle.price.value).Then((item) =>
+        InventoryService.PurchaseItem(vehicle.id, vehicle.price.code, vehicle.price.value).Then((item) =>
           {
               promise.Resolve(item);
           }).Catch((error) =>

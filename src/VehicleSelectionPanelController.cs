@@ -44,6 +44,6 @@ public class VehicleSelectionPanelController : BaseMonoBehaviour
         base.Show();
 
         // The catalog item's id is shown as the name.
-        nameText.text = vehicleItem.id.ToString();
+        nameText.text = vehicleItem.id;
     }
 }

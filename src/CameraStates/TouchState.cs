@@ -58,7 +58,7 @@ namespace CameraStates
         {
             rotationYSpeed += (touchData.ClampedValue.x / 1000f) * baseSpeed;
             // Yaw speed is capped at ±maxSpeed, and pitch at a third of that.
-            rotationYSpeed = rotationYSpeed.Clamp(-(maxSpeed), maxSpeed);
+            rotationYSpeed = rotationYSpeed.Clamp(-maxSpeed, maxSpeed);
             
             rotationXSpeed -= (touchData.ClampedValue.y / 1000f) * baseSpeed;
             rotationXSpeed = rotationXSpeed.Clamp(-(maxSpeed / 3f), maxSpeed / 3f);

@@ -212,7 +212,7 @@ namespace GameStates
                                                                           // The popup uses the purchased item's id, not the id
                                                                           // currently shown, in case the player swiped while
                                                                           // the request was pending.
-                                                                          popUpController.Show(new PopUpData(PopUpType.Thumb, "New Car", "You've unlocked " + game.catalog.GetVehicleByID(item.id).displayName + string.Empty, "Ok!", SingletonScriptableObject<ResourcesSystem>.Instance.GetVehicleThumbByID(item.id)));
+                                                                          popUpController.Show(new PopUpData(PopUpType.Thumb, "New Car", "You've unlocked " + game.catalog.GetVehicleByID(item.id).displayName, "Ok!", SingletonScriptableObject<ResourcesSystem>.Instance.GetVehicleThumbByID(item.id)));
 
                                                                           RefreshVehicleSelectionScreen();
                                                                       })
