@@ -1,4 +1,3 @@
-using CameraStates;
 using UnityEngine;
 
 namespace CameraStates

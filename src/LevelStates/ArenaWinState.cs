@@ -1,4 +1,3 @@
-using LevelStates;
 using UnityEngine;
 
 namespace LevelStates

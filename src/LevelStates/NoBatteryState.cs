@@ -1,5 +1,4 @@
 using System.Collections;
-using LevelStates;
 using UnityEngine;
 
 namespace LevelStates
