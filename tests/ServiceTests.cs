@@ -5,7 +5,7 @@ using Facebook.Unity;
 using PlayFab.ClientModels;
 using Xunit;
 
-/// <summary>The backend calls the jobs rest on, against the seed (JOBS.md #23).</summary>
+/// <summary>The game's backend services, against the seed.</summary>
 public class ServiceTests
 {
     static void NewPlayer()

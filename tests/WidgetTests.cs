@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The UI widgets on tiny objects, frames of a tenth of a second (JOBS.md #24).</summary>
+/// <summary>The UI widgets on tiny objects, frames of a tenth of a second.</summary>
 public class WidgetTests
 {
     static void Frames(int count)
