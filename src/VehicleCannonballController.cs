@@ -90,12 +90,12 @@ public class VehicleCannonballController : BaseMonoBehaviour {
     void ApplyExplosionSystem() {
         List<Collider> nearbyColliders = Physics.OverlapSphere(transform.position, SingletonScriptableObject<Config>.Instance.rulesData.weaponEffectRadius).ToList();
         nearbyColliders.ForEach(collider => {
-            Rigidbody rb = collider.attachedRigidbody;
+            Rigidbody nearbyRB = collider.attachedRigidbody;
 
-            if (rb != null && rb.gameObject.layer != botsLayer) {
+            if (nearbyRB != null && nearbyRB.gameObject.layer != botsLayer) {
                 // Acceleration ignores mass, so light and heavy bodies are pushed alike; bots are
                 // never pushed.
-                rb.AddExplosionForce(SingletonScriptableObject<Config>.Instance.rulesData.weaponEffectForce, transform.position, SingletonScriptableObject<Config>.Instance.rulesData.weaponEffectRadius, 1f, ForceMode.Acceleration);
+                nearbyRB.AddExplosionForce(SingletonScriptableObject<Config>.Instance.rulesData.weaponEffectForce, transform.position, SingletonScriptableObject<Config>.Instance.rulesData.weaponEffectRadius, 1f, ForceMode.Acceleration);
             }
         });
     }
