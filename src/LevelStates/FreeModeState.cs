@@ -31,10 +31,7 @@ namespace LevelStates
             levelScreenController.inputPanelsController.Hide();
             StopAllCoroutines();
             // A streak cut short by the exit is banked here, as OverspeedRoutine would at its end.
-            level.play.coins.IncreaseValue(OverspeedCoinsSystem.Value);
-            level.play.overSpeedCoins = 0;
-            OverspeedCoinsSystem.Reset();
-            isOverspeeding = false;
+            BankOverspeedCoins();
         }
 
         public override void Play()
@@ -141,8 +138,13 @@ namespace LevelStates
                 yield return null;
             }
             
-            // If the state exits mid-streak, StopAllCoroutines skips these lines and Exit banks
+            // If the state exits mid-streak, StopAllCoroutines skips this call and Exit banks
             // the pending overspeed coins instead.
+            BankOverspeedCoins();
+        }
+
+        private void BankOverspeedCoins()
+        {
             level.play.coins.IncreaseValue(OverspeedCoinsSystem.Value);
             level.play.overSpeedCoins = 0;
             OverspeedCoinsSystem.Reset();
